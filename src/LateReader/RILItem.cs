@@ -1,0 +1,137 @@
+using System;
+using System.Xml.Serialization;
+
+
+namespace LateReader
+{
+	/// <summary>
+	/// Summary description for RILItem.
+	/// </summary>
+	[Serializable]
+	public class RILItem
+	{
+		[XmlIgnore()]
+		private String title= null;
+
+		[XmlIgnore()]
+		private volatile RILPageTextState pageTextStateLess;
+
+		[XmlIgnore()]
+		private volatile RILPageTextState pageTextStateMore;
+
+		[XmlIgnoreAttribute()]
+		private RILItemStateEx stateEx= RILItemStateEx.NOT_DEFINED;
+		
+
+		public String UniqueID { get; set; }
+		public String URL { get; set; }
+		public String Title { 
+			get{
+				// Never returns null; a missing title reads as an empty string.
+				if(this.title==null)
+					return "";
+				return this.title;
+			}
+			set{this.title = value;}
+		}
+		public String Tags { get; set; }
+		public String TimeAdded { get; set; }
+		public String TimeUpdated { get; set; }
+		public RILItemState State { get; set; }
+		public RILPageTextState PageTextStateLess 
+		{ 
+			get 
+			{
+				return this.pageTextStateLess;
+			}
+			set 
+			{
+				this.pageTextStateLess = value;
+			}
+		}
+		
+		public RILPageTextState PageTextStateMore 
+		{ 
+			get 
+			{
+				return this.pageTextStateMore;
+			}
+			set 
+			{
+				this.pageTextStateMore = value;
+			}
+		}
+
+		public bool PageMarkedForDownloadLess=false;
+		public bool PageMarkedForDownloadMore=false;
+
+		public RILItemStateEx StateEx{
+			get{
+				// Without an explicit value, the extended state follows State: UNREAD maps to NEW,
+				// any other state to READ.
+				if(this.stateEx==RILItemStateEx.NOT_DEFINED)
+				{
+					if(this.State == RILItemState.UNREAD)
+						return RILItemStateEx.NEW;
+					else
+						return RILItemStateEx.READ;
+				}
+				return this.stateEx;
+			}
+			set{this.stateEx = value;}
+		}
+
+
+		public String GetSite()
+		{
+			// Throws if URL is null or not an absolute URI.
+			System.Uri temp = new Uri(this.URL);
+			return temp.Host;
+		}
+		public override bool Equals(object obj)
+		{
+			// Make sure that the types are the same
+			if (obj == null || obj.GetType() != this.GetType()) return false;
+			RILItem other = (RILItem)obj;
+
+			// Items without an ID are never equal, not even to themselves.
+			if (this.UniqueID == null || other.UniqueID == null) return false;
+			return UniqueID.Equals(other.UniqueID);
+		}
+
+		public override int GetHashCode()
+		{
+			// Falls back to identity hashing when there is no ID, consistent with Equals.
+			if (this.UniqueID == null) return base.GetHashCode();
+			return this.UniqueID.GetHashCode();
+		}
+
+		public String GetFaviconURL()
+		{
+			String site = GetSite();
+			int indexOfSite = URL.IndexOf(site);
+			String result = URL.Substring(0, indexOfSite + site.Length) + "/favicon.ico";
+			return result;
+		}
+
+		public bool IsPageTextAvailable(bool isLessMode)
+		{
+			if(isLessMode)
+				return this.pageTextStateLess==RILPageTextState.AVAILABLE;
+			else
+				return this.pageTextStateMore==RILPageTextState.AVAILABLE;
+		}
+
+		/// <summary>
+		/// The page text is always marked AVAILABLE; isAvailable is not read.
+		/// </summary>
+		public void SetPageTextAvailable(bool isLessMode, bool isAvailable)
+		{
+			if(isLessMode)
+				this.PageTextStateLess=RILPageTextState.AVAILABLE;
+			else
+				this.PageTextStateMore=RILPageTextState.AVAILABLE;
+		}
+
+	}
+}
