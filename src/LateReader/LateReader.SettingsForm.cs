@@ -348,9 +348,9 @@ namespace LateReader
 		public void SetGUIFromSettings(LateReaderSettings settings)
 		{
 			// The two switches always take opposite states; any ScrollingType other than
-			// ScrollingKinetic turns page-by-page on.
-			this.onoffKineticScrolling.Status = settings.ScrollingType == ScrollingTypeType.ScrollingKinetic?StedySoft.SenseSDK.ItemStatus.On:StedySoft.SenseSDK.ItemStatus.Off;
-			this.onoffPageByPageScrolling.Status = settings.ScrollingType != ScrollingTypeType.ScrollingKinetic?StedySoft.SenseSDK.ItemStatus.On:StedySoft.SenseSDK.ItemStatus.Off;
+			// KINETIC_SCROLLING turns page-by-page on.
+			this.onoffKineticScrolling.Status = settings.ScrollingType == ScrollingTypeType.KINETIC_SCROLLING?StedySoft.SenseSDK.ItemStatus.On:StedySoft.SenseSDK.ItemStatus.Off;
+			this.onoffPageByPageScrolling.Status = settings.ScrollingType != ScrollingTypeType.KINETIC_SCROLLING?StedySoft.SenseSDK.ItemStatus.On:StedySoft.SenseSDK.ItemStatus.Off;
 			this.cmbFontSize.SelectedValue = settings.FontSize;
 
 			this.txtDayBgColor.Text = settings.DayBgColor;
@@ -396,7 +396,7 @@ namespace LateReader
 		{
 			// Only the kinetic switch is read; the page-by-page switch is assumed to be its
 			// opposite.
-			result.ScrollingType = this.onoffKineticScrolling.Status == StedySoft.SenseSDK.ItemStatus.On?ScrollingTypeType.ScrollingKinetic:ScrollingTypeType.ScrollingPageByPage;
+			result.ScrollingType = this.onoffKineticScrolling.Status == StedySoft.SenseSDK.ItemStatus.On?ScrollingTypeType.KINETIC_SCROLLING:ScrollingTypeType.PAGE_BY_PAGE_SCROLLING;
 			// The cast needs an item selected; with no selection, SelectedValue would not unbox to
 			// a FontSizeType.
 			result.FontSize = (org.hs.ui.html.FontSizeType)this.cmbFontSize.SelectedValue;

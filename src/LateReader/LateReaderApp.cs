@@ -76,7 +76,7 @@ namespace LateReader
 		
 		public System.Drawing.Image LoadImageResource(string imageName)
 		{
-			string applicationPath = Assembly.GetExecutingAssembly().GetName().CodeBase;
+			string applicationPath = Assembly.GetExecutingAssembly().Location;
 			string applicationDir = Path.GetDirectoryName(applicationPath);
 			string imagesDir = Path.Combine(applicationDir, "images");
 			string imagePath = Path.Combine(imagesDir, imageName);
@@ -85,7 +85,7 @@ namespace LateReader
 		
 		public void CreateLateReaderFolders()
 		{
-			string applicationPath = Assembly.GetExecutingAssembly().GetName().CodeBase;
+			string applicationPath = Assembly.GetExecutingAssembly().Location;
 			lateReaderFolder =Path.GetDirectoryName(applicationPath);
 			
 			lateReaderDataFolder = Path.Combine(lateReaderFolder, "Data");
@@ -442,7 +442,7 @@ namespace LateReader
 				{
 					// Automatic download covers non-archived items when the all-page-text option
 					// is on. Archived items are included only if the archive option is also on.
-					bool downloadTwoOptions = settingsSnapshot.IsDownloadAllPageTextDuringSync && (item.State != RILItemState.ARCHIVED || settingsSnapshot.IsDownloadAllArchivePageTextDuringSync);
+					bool downloadTwoOptions = settingsSnapshot.IsDownloadAllPageTextDuringSync && (item.State != RILItemState.READ || settingsSnapshot.IsDownloadAllArchivePageTextDuringSync);
 					bool useWaitCursorToBeCalledInDownloadFunction = false;
 					bool downloadLess = item.PageMarkedForDownloadLess;
 					bool downloadMore = item.PageMarkedForDownloadMore;

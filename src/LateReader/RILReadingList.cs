@@ -112,7 +112,7 @@ namespace LateReader
 				for (int x = 0; x < ItemList.Size(); x++)
 				{
 					RILItem item = ItemList.Get(x);
-					if (item.State == RILItemState.ARCHIVED)
+					if (item.State == RILItemState.READ)
 						destination.ItemList.Add(item);
 					else
 						resultList.Add(item);
@@ -144,8 +144,8 @@ namespace LateReader
 			// A missing status, since or required item field throws here; only title and tags may
 			// be absent.
 			this.Status = (nodes [0].InnerText.Trim().Equals("1")? 
-				RILReadingListStatus.VALID:
-				RILReadingListStatus.ERROR);
+				RILReadingListStatus.NORMAL:
+				RILReadingListStatus.NOT_CHANGED);
 
 			this.Since = xmlDoc.GetElementsByTagName ("since")[0].InnerText;
 
@@ -162,7 +162,7 @@ namespace LateReader
 				item.TimeUpdated = itemNode ["time_updated"].InnerText;
 				item.TimeAdded = itemNode ["time_added"].InnerText;
 				item.State = (itemNode ["state"].InnerText.Trim().Equals ("1") ?
-					RILItemState.ARCHIVED : RILItemState.UNREAD);
+					RILItemState.READ : RILItemState.UNREAD);
 				this.ItemList.Add (item);
 			}
 		}
@@ -192,7 +192,7 @@ namespace LateReader
 				for (int index = 0; index < this.ItemList.Size(); index++)
 				{
 					RILItem item =this.ItemList.Get(index);
-					if(item.StateEx == RILItemStateEx.UNREAD)
+					if(item.StateEx == RILItemStateEx.NEW)
 						unread++;
 					else if(item.StateEx == RILItemStateEx.READ)
 						read++;

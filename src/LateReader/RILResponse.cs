@@ -3,13 +3,6 @@ using System;
 namespace LateReader
 {
 
-	public enum RILResponseStatusType
-	{
-		OFFLINE,
-		ERROR,
-		SUCCESS
-	};
-
 	/// <summary>
 	/// Summary description for RILResponse.
 	/// </summary>
@@ -33,7 +26,7 @@ namespace LateReader
 		public String secondsUntilLimitResetForAPIKey { get; set; }
 
 		/// <summary>
-		/// Only SUCCESS counts; OFFLINE and ERROR both return false.
+		/// Only SUCCESS counts; every other status returns false.
 		/// </summary>
 		public bool IsSuccessfull()
 		{

@@ -349,9 +349,9 @@ namespace LateReader {
             if(selectedRILItem == null)
                 return;
 
-            // Text reads "Mark as unread" when the state is NEW, so the label is the reverse of
-            // the state check; the toggle itself is done by the model.
-            if(selectedRILItem.State == RILItemStateEx.NEW) {
+            // A read item offers "Mark as unread", any other "Mark as read"; the toggle itself is
+            // done by the model.
+            if(selectedRILItem.StateEx == RILItemStateEx.READ) {
                 mnuMarkAsRead.Text = "Mark as unread";
             } else {
                 mnuMarkAsRead.Text = "Mark as read";

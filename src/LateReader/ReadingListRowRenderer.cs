@@ -122,8 +122,8 @@ namespace LateReader {
                     GetFavicon(item), new Rectangle((int)x, (int)y, imageSize, imageSize));
                 g.DrawRectangle(blackPen, (int)x, (int)y, imageSize, imageSize);
 
-                // Only AVAILABLE, POTENTIALLY_AVAILABLE and DOWNLOAD_ERROR get a marker, and
-                // POTENTIALLY_AVAILABLE gets one only when the item is marked for download.
+                // Only AVAILABLE, NOT_AVAILABLE and DOWNLOAD_ERROR get a marker, and
+                // NOT_AVAILABLE gets one only when the item is marked for download.
                 Image img = null;
                 if (item.PageTextStateLess == RILPageTextState.AVAILABLE) {
                     if (item.PageMarkedForDownloadLess) {
@@ -131,7 +131,7 @@ namespace LateReader {
                     } else {
                         img = imgTextAvailable;
                     }
-                } else if (item.PageTextStateLess == RILPageTextState.POTENTIALLY_AVAILABLE) {
+                } else if (item.PageTextStateLess == RILPageTextState.NOT_AVAILABLE) {
                     if (item.PageMarkedForDownloadLess) {
                         img = imgMarkedForDownload;
                     }

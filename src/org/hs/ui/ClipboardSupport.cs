@@ -61,7 +61,7 @@ namespace org.hs.ui
 		    // is open.
 		    EmptyClipboard();
 		    // The buffer is handed to the clipboard as a Unicode text handle.
-		    SetClipboardData((uint)ClipboardFormats.CF_UNICODETEXT, memPtr);
+		    SetClipboardData((uint)ClipboardFormats.UnicodeText, memPtr);
 		    CloseClipboard();
         }
 
@@ -76,7 +76,7 @@ namespace org.hs.ui
 
 		    // The returned pointer belongs to the clipboard, so the string is copied out before
 		    // CloseClipboard.
-		    IntPtr ptr = GetClipboardData((uint)ClipboardFormats.CF_UNICODETEXT);
+		    IntPtr ptr = GetClipboardData((uint)ClipboardFormats.UnicodeText);
 		    string retVal = Marshal.PtrToStringUni(ptr);
 
 		    CloseClipboard();
@@ -91,7 +91,7 @@ namespace org.hs.ui
         /// </returns>
         public static bool IsClipboardTextAvailable()
         {
-		    return IsClipboardFormatAvailable((uint)ClipboardFormats.CF_UNICODETEXT);
+		    return IsClipboardFormatAvailable((uint)ClipboardFormats.UnicodeText);
         }
 
         #endregion

@@ -415,4 +415,78 @@ namespace org.hs.ui
 
         #endregion
 	}
+
+    public interface HListItemRenderer
+    {
+        void DrawItem(HList ownerList, Graphics g,
+            int row, object value, bool isSelected, //data for this row
+            int topLeftX, int topLeftY, int width, out int height //positioning
+            );
+
+        int CalculateItemHeight(HList ownerList, Graphics g,
+            int row, object value, bool isSelected, int width);
+    }
+
+    public interface HListModel
+    {
+        void AddListener(HListModelListener listener);
+
+        void RemoveListener(HListModelListener listener);
+
+        void RemoveAllListeners();
+
+        int GetRowCount();
+
+        object GetRowObject(int row);
+    }
+
+    public interface HListModelListener
+    {
+        void DataChanged(); //refresh entire table
+
+        void RowsInserted(int position, int count);
+
+        void RowsDeleted(int position, int count);
+
+        void RowsChanged(int position, int count);
+    }
+
+    /// <summary>
+    /// An HListModel that keeps its listeners and tells them of changes.
+    /// </summary>
+    public abstract class AbstractHListModel : HListModel
+    {
+        private readonly List<HListModelListener> listeners = new List<HListModelListener>();
+
+        public void AddListener(HListModelListener listener)
+        {
+            listeners.Add(listener);
+        }
+
+        public void RemoveListener(HListModelListener listener)
+        {
+            listeners.Remove(listener);
+        }
+
+        public void RemoveAllListeners()
+        {
+            listeners.Clear();
+        }
+
+        public abstract int GetRowCount();
+
+        public abstract object GetRowObject(int row);
+
+        public void FireDataChanged()
+        {
+            foreach (HListModelListener listener in listeners.ToArray())
+                listener.DataChanged();
+        }
+
+        public void FireRowsChanged(int position, int count)
+        {
+            foreach (HListModelListener listener in listeners.ToArray())
+                listener.RowsChanged(position, count);
+        }
+    }
 }

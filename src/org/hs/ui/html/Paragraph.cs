@@ -5,14 +5,6 @@ using System.Drawing;
 
 namespace org.hs.ui.html
 {
-    public enum ParagraphType
-    {
-        NORMAL,
-        /// <summary>
-        /// Text should not be reflowed
-        /// </summary>
-        PRE
-    }
     /// <summary>
     /// A block of text that is broken into display lines for a given font and width.
     /// </summary>
@@ -32,8 +24,7 @@ namespace org.hs.ui.html
         }
 
         /// <summary>
-        /// Lines are appended to the existing list, so calling this twice without clearing
-        /// duplicates the output.
+        /// Replaces the lines of an earlier call, so a new layout does not duplicate them.
         /// </summary>
         public void GenerateLines(Graphics g, Font font, int lineWidth, StringBuilder tempBuilder)
         {
@@ -43,11 +34,11 @@ namespace org.hs.ui.html
             if (type == ParagraphType.PRE)
             {
                 List<string> tmplines = new List<string>();
+                lines.Clear();
                 foreach (string s in fullParagraphString.Split(new char[] { '\n', '\r' }))
                 {
+                    // GenerateLines clears tmplines, so each piece adds only its own lines.
                     GraphicsKit.GenerateLines(g, s, font, lineWidth, tmplines, false, tempBuilder);
-                    // tmplines is never cleared between pieces, so each AddRange also re-adds the
-                    // lines of every earlier piece.
                     lines.AddRange(tmplines);
                 }
             }

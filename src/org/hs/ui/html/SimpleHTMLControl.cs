@@ -2,15 +2,16 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Text;
+using org.hs.ui.physics;
 
-namespace LateReader
+namespace org.hs.ui.html
 {
 	/// <summary>
 	/// Lays out the whole document once into positioned elements, then paints only those near the
 	/// visible area. Layout runs inside a paint call because it needs that call's Graphics to
 	/// measure text.
 	/// </summary>
-	public class SimpleHTMLControl : ScrollableControl {
+	public class SimpleHTMLControl : org.hs.ui.ScrollableControl {
 		private System.ComponentModel.IContainer components;
 		private StringBuilder reusedLineBuilder;
 		private Document document;
@@ -19,6 +20,10 @@ namespace LateReader
 		private RenderedPageText renderedPageText;
 		private FontSizeType displayFontSize;
 		private bool virtualSizeInvalid;
+		/// <summary>
+		/// Every laid-out word draws with this brush, so a colour change needs no new layout.
+		/// </summary>
+		private SolidBrush textBrush = new SolidBrush(Color.Black);
 
 		/// <summary> 
 		/// Clean up any resources being used.
@@ -82,8 +87,7 @@ namespace LateReader
 		public SimpleHTMLControl() {
                     document = new Document();
                     renderedPageText = new RenderedPageText();
-                    BackColor = Color.White;
-                    ForeColor = Color.Black;
+                    SetColors(Color.Black, Color.White);
                     TopBottomMargin = 20;
                     SideMargin = 20;
                     LineSpacing = 1.0f;
@@ -91,9 +95,22 @@ namespace LateReader
                     reusedLineBuilder = new StringBuilder();
                     InitializeComponent();
 		}
-                SizeF virtualSize;
-                protected override SizeF GetVirtualComponentSize() {
+                Size virtualSize;
+                public override Size GetVirtualSize() {
                     return virtualSize;
+                }
+
+                public override Insets GetInsets() {
+                    return new Insets(TopBottomMargin, SideMargin, TopBottomMargin, SideMargin);
+                }
+
+                /// <summary>
+                /// Sets the text and background colours and redraws.
+                /// </summary>
+                public void SetColors(Color foreground, Color background) {
+                    ForeColor = foreground;
+                    textBrush.Color = foreground;
+                    BgColor = background;
                 }
 
                 /// <summary>
@@ -121,8 +138,6 @@ namespace LateReader
                     renderedPageText.wordList.Clear();
                     int width = drawableBounds.Width;
                     int height = drawableBounds.Height;
-                    Brush backgroundBrush = new SolidBrush(BackColor);
-                    Brush textBrush = new SolidBrush(ForeColor);
                     Brush lightGrayBrush = new SolidBrush(Color.LightGray);
                     Brush urlBrush = new SolidBrush(Color.Blue);
                     Font font = new Font(Font.Name, GetFontSize(), FontStyle.Regular);
@@ -230,18 +245,18 @@ namespace LateReader
                     }
                     // The extra 100 pixels leave blank space below the last line when scrolled to
                     // the end.
-                    virtualSize = new SizeF(drawableBounds.Width, y + 100);
+                    virtualSize = new Size(drawableBounds.Width, y + 100);
                 }
 
 
 
-                protected override void OnPaintOnOffScreenGraphics(Graphics g, Rectangle drawableBounds) {
+                public override void Render(Graphics g, Rectangle drawableBounds) {
                     
                 if (virtualSizeInvalid) {
                     Cursor.Current = Cursors.WaitCursor;
                     RenderDocument(g, drawableBounds);
                     // Resize of change virual size might leave us in a very scrolled position
-                    ScrollOffsetY = 0;
+                    visibleRectangle.Y = drawableBounds.Y = 0;
                     virtualSizeInvalid = false;
                     Cursor.Current = Cursors.Default;
                 }
@@ -249,10 +264,10 @@ namespace LateReader
                     // both of these are to make smoother scrolling
                         int fuzzyMargin = 5;
                         // Only an element's top edge is tested. The 5-pixel margin still draws a
-                        // line whose top is just above the view. For example, Y 0, height 300 and
-                        // offset -100 give the band 95 to 405.
-                        int topCutoff = drawableBounds.Y - ScrollOffsetY - fuzzyMargin;
-                        int bottomCutoff = drawableBounds.Y+drawableBounds.Height - ScrollOffsetY + fuzzyMargin;
+                        // line whose top is just above the view. For example, height 300 and
+                        // scroll offset 100 give the band 95 to 405.
+                        int topCutoff = drawableBounds.Y - fuzzyMargin;
+                        int bottomCutoff = drawableBounds.Y+drawableBounds.Height + fuzzyMargin;
 
                 foreach (RenderedElement element in renderedPageText.wordList) {
                         RectangleF b = element.Bounds;
@@ -261,7 +276,7 @@ namespace LateReader
                         // element below the band can be visible.
                         if (element.Bounds.Y > bottomCutoff) break;
 
-                        element.Draw(g, 0, ScrollOffsetY);
+                        element.Draw(g, 0, -drawableBounds.Y);
                 }
 	}
     }
