@@ -55,9 +55,8 @@ namespace LateReader
 		{
 			CreateLateReaderFolders();
 			
-			api = RILAPI.Create("YOUR_RIL_API_KEY");
-			
 			settings = LateReaderSettings.LoadFromFolder(lateReaderFolder);
+			api = RILAPI.Create("YOUR_RIL_API_KEY", settings.ApiBaseURL, settings.ApiTextBaseURL);
 			// Settings without a downloads folder fall back to the Downloads folder under Data.
 			// The database is then pointed at the same folder as the settings.
 			if(settings.DownloadsFolder==null)

@@ -51,6 +51,15 @@ namespace LateReader {
         public bool IsDayColorsUsed { get; set; }
 
         /// <summary>
+        /// Base URL of the read-it-later service's methods.
+        /// </summary>
+        public string ApiBaseURL { get; set; }
+        /// <summary>
+        /// Base URL of the service's page text method.
+        /// </summary>
+        public string ApiTextBaseURL { get; set; }
+
+        /// <summary>
         /// Folder where all downloaded items are stored.
         /// </summary>
         public string DownloadsFolder { get; set; }
@@ -118,6 +127,9 @@ namespace LateReader {
             this.NightFontColor = "#C0FCB8";
             this.NightBgColor = "#000000";
             this.IsDayColorsUsed = true;
+
+            this.ApiBaseURL = "https://lb.readitlater.com/v2/";
+            this.ApiTextBaseURL = "https://text.readitlaterlist.com/v2/";
 
             // Null leaves the downloads folder unset until the user chooses one.
             this.DownloadsFolder = null;

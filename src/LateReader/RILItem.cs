@@ -108,7 +108,8 @@ namespace LateReader
 
 		public String GetFaviconURL()
 		{
-			String site = GetSite();
+			// The authority keeps a port, so the icon comes from the same server as the page.
+			String site = new Uri(this.URL).Authority;
 			int indexOfSite = URL.IndexOf(site);
 			String result = URL.Substring(0, indexOfSite + site.Length) + "/favicon.ico";
 			return result;

@@ -79,6 +79,9 @@ namespace LateReader {
             renderer = new ReadingListRowRenderer(lateReader); 
 
             InitializeComponent();
+            // Sync and the list model report through Invoke on this screen, which needs its window
+            // handle before the screen is first shown.
+            CreateHandle();
 
             // The status updater needs the status bar, which exists only after InitializeComponent
             // has run.

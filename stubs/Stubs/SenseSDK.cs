@@ -248,7 +248,7 @@ namespace StedySoft.SenseSDK
                 g.DrawString(primaryText, primary, b, 8, y);
             if (!string.IsNullOrEmpty(secondaryText))
                 using (Brush b = new SolidBrush(Enabled ? SenseColors.Panel_Small : SenseColors.Panel_Small_Disabled))
-                    g.DrawString(secondaryText, secondary, b, new RectangleF(8, y + primary.Height, Width - 16, secondary.Height));
+                    g.DrawString(secondaryText, secondary, b, new RectangleF(8, y + primary.Height, Width - 16, Height - y - primary.Height));
             PaintRight(g, fore);
             if (ShowSeparator)
                 using (Pen p = new Pen(SenseColors.Panel_Small))
