@@ -187,6 +187,14 @@ namespace org.hs.ui
         {
         }
 
+        /// <summary>
+        /// Up and Down reach KeyDown, as on the phone, instead of moving the focus.
+        /// </summary>
+        protected override bool IsInputKey(Keys keyData)
+        {
+            return keyData == Keys.Up || keyData == Keys.Down || base.IsInputKey(keyData);
+        }
+
         private void ScrollableControl_MouseDown(object sender, MouseEventArgs e)
         {
             if (!Focused) Focus();

@@ -88,6 +88,7 @@ namespace org.hs.ui.html
                     document = new Document();
                     renderedPageText = new RenderedPageText();
                     SetColors(Color.Black, Color.White);
+                    ScrollbarColor = Color.Gray;
                     TopBottomMargin = 20;
                     SideMargin = 20;
                     LineSpacing = 1.0f;
