@@ -280,6 +280,7 @@ namespace LateReader
 
 			UpdateCurrentlyReadingInfo();
 			UpdateReadingListInfo();
+			UpdateArchiveListInfo();
 			senseListCtrl.Refresh();
 		}
 

@@ -193,7 +193,7 @@ namespace StedySoft.SenseSDK
     public class SensePanelItem : Control
     {
         public delegate void ClickEventHandler(object Sender);
-        public event ClickEventHandler OnClick;
+        public new event ClickEventHandler OnClick;
 
         private string primaryText;
         private string secondaryText;
@@ -405,7 +405,7 @@ namespace StedySoft.SenseSDK
     /// <summary>A labelled choice list; its items carry a value each.</summary>
     public class SensePanelComboItem : SensePanelItem
     {
-        public new class Item : SenseComboControl.Item
+        public class Item : SenseComboControl.Item
         {
             public Item(string text, object value) : base(text, value)
             {
