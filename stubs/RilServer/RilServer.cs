@@ -24,6 +24,7 @@ namespace RilServer
         public string Tags = "";
         public long TimeAdded;
         public long TimeUpdated;
+        public long Changed;
         public int State;
     }
 
@@ -38,6 +39,7 @@ namespace RilServer
         private readonly HttpListener listener = new HttpListener();
         private readonly Dictionary<string, User> users = new Dictionary<string, User>();
         private int nextId = 1;
+        private long lastStamp;
 
         public static void Main(string[] args)
         {
@@ -91,6 +93,16 @@ namespace RilServer
             return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
         }
 
+        /// <summary>
+        /// The time of a change in ticks, later than every earlier one, so a get's since tells
+        /// exactly which changes came after it.
+        /// </summary>
+        private long Stamp()
+        {
+            lastStamp = Math.Max(lastStamp + 1, DateTime.UtcNow.Ticks);
+            return lastStamp;
+        }
+
         private void Serve(HttpListenerContext context)
         {
             NameValueCollection query = System.Web.HttpUtility.ParseQueryString(context.Request.Url.Query);
@@ -125,7 +137,7 @@ namespace RilServer
                     else if (method == "send")
                         Send(user, query);
                     else if (method == "get")
-                        body = Get(user, query["since"]);
+                        body = Get(user, query["since"], Stamp());
                     else if (method != "auth")
                         Refuse(out status, out error, "400 Invalid request", "Unknown method " + method);
                 }
@@ -170,6 +182,7 @@ namespace RilServer
                 item.Title = title;
             item.State = 0;
             item.TimeUpdated = Now();
+            item.Changed = Stamp();
         }
 
         /// <summary>
@@ -194,6 +207,7 @@ namespace RilServer
                     else
                         item.Tags = entry["tags"];
                     item.TimeUpdated = Now();
+                    item.Changed = Stamp();
                 }
             }
         }
@@ -213,13 +227,13 @@ namespace RilServer
         }
 
         /// <summary>The items changed since the given time, as RILReadingList.LoadFromResponse reads them.</summary>
-        private static string Get(User user, string since)
+        private static string Get(User user, string since, long now)
         {
             long from = string.IsNullOrEmpty(since) ? 0 : long.Parse(since);
-            List<Item> changed = user.Items.Where(i => i.TimeUpdated >= from).ToList();
+            List<Item> changed = user.Items.Where(i => i.Changed > from).ToList();
             StringBuilder xml = new StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n");
             xml.Append("<status>").Append(changed.Count > 0 ? 1 : 2).Append("</status>\n");
-            xml.Append("<since>").Append(Now()).Append("</since>\n<list>\n");
+            xml.Append("<since>").Append(now).Append("</since>\n<list>\n");
             foreach (Item i in changed)
             {
                 xml.Append("<item><item_id>").Append(i.Id).Append("</item_id><url>").Append(SecurityElement.Escape(i.Url))

@@ -56,7 +56,7 @@ namespace LateReader.Tests
                     .On<LoginSignupForm>(f => Login(f, "old", "pw", null)).Message()
                     .On<LateReaderMainForm>(f =>
                     {
-                        User32.Until(() => !app.IsSyncing);
+                        User32.UntilSynced(app);
                         app.CloseApplication();
                     });
                 using (user)

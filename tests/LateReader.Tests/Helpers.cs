@@ -64,6 +64,12 @@ namespace LateReader.Tests
                 return r.Headers["Status"];
         }
 
+        /// <summary>The whole list as the service's get call returns it.</summary>
+        public string List()
+        {
+            return new WebClient().DownloadString(Service.BaseURL + "get?username=u&password=p&since=0");
+        }
+
         public string Add(string page, string title)
         {
             return Call("add", "username=u&password=p&url=" + Uri.EscapeDataString(Site.URL + page) + "&title=" + Uri.EscapeDataString(title));
@@ -133,6 +139,8 @@ namespace LateReader.Tests
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 30 };
         public readonly List<string> Messages = new List<string>();
         public Exception Error;
+        /// <summary>Windows whose step is still running (waiting on a window it opened).</summary>
+        private readonly HashSet<Form> busy = new HashSet<Form>();
 
         public User32()
         {
@@ -166,12 +174,14 @@ namespace LateReader.Tests
             Form top = null;
             foreach (Form f in Application.OpenForms)
                 if (f.Visible) top = f;
-            if (steps.Count == 0 || top == null || !steps.Peek().Key(top)) return;
+            if (steps.Count == 0 || top == null || busy.Contains(top) || !steps.Peek().Key(top)) return;
             Action<Form> act = steps.Dequeue().Value;
+            busy.Add(top);
             top.BeginInvoke((MethodInvoker)delegate
             {
                 try { act(top); }
-                catch (Exception x) { Error = x; steps.Clear(); }
+                catch (Exception x) { Error = x; steps.Clear(); Application.Exit(); }
+                finally { busy.Remove(top); }
             });
         }
 
@@ -189,6 +199,17 @@ namespace LateReader.Tests
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+        }
+
+        /// <summary>
+        /// Waits for a sync to end, then lets the worker's last status reports through, which
+        /// it sends after clearing IsSyncing.
+        /// </summary>
+        public static void UntilSynced(LateReaderApp app)
+        {
+            Until(() => !app.IsSyncing);
+            DateTime end = DateTime.Now.AddMilliseconds(300);
+            Until(() => DateTime.Now > end);
         }
 
         public static T Find<T>(Control parent, string name) where T : Control
