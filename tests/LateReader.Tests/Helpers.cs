@@ -42,6 +42,25 @@ namespace LateReader.Tests
             settings.Save();
         }
 
+        public static RILItem NewItem(string id, string title, RILItemState state, string tags = "", string site = null)
+        {
+            return new RILItem { UniqueID = id, URL = "http://" + (site ?? "s" + id + ".org") + "/p" + id, Title = title, Tags = tags, TimeAdded = id, TimeUpdated = id, State = state };
+        }
+
+        /// <summary>Writes a local store holding these items, as a sync would have left it.</summary>
+        public static LateReaderDB Store(RILItem[] items, params RILItem[] archived)
+        {
+            Directory.CreateDirectory(Downloads);
+            LateReaderDB db = LateReaderDB.LoadFromFolder(Data);
+            db.DownloadsFolder = Downloads;
+            foreach (RILItem i in items) db.ReadingList.ItemList.Add(i);
+            db.Save();
+            RILReadingList archive = new RILReadingList();
+            foreach (RILItem i in archived) archive.ItemList.Add(i);
+            db.SaveArchive(archive);
+            return db;
+        }
+
         public static void Clear()
         {
             if (Directory.Exists(Data)) Directory.Delete(Data, true);
@@ -217,11 +236,18 @@ namespace LateReader.Tests
             return (T)parent.Controls.Find(name, true)[0];
         }
 
-        /// <summary>A tap: the control's own mouse click.</summary>
+        /// <summary>A tap on a list item: the control's own mouse click.</summary>
         public static void Click(Control c)
         {
             c.GetType().GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+        }
+
+        /// <summary>A click on a label or link.</summary>
+        public static void Press(Control c)
+        {
+            c.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(c, new object[] { EventArgs.Empty });
         }
 
         /// <summary>What the window manager does when the window gets the focus.</summary>

@@ -166,19 +166,14 @@ namespace LateReader.Tests
             }
         }
 
-        private static RILItem New(string id, string title, RILItemState state)
-        {
-            return new RILItem { UniqueID = id, URL = "http://s" + id + ".org/p", Title = title, Tags = "", TimeAdded = id, State = state };
-        }
-
         [Fact]
         public void MergeReplacesItemsWithTheSameIdAndTakesTheNewSince()
         {
             RILReadingList list = new RILReadingList { Since = "1" };
-            list.ItemList.Add(New("1", "old", RILItemState.UNREAD));
+            list.ItemList.Add(Home.NewItem("1", "old", RILItemState.UNREAD));
             RILReadingList other = new RILReadingList { Since = "2" };
-            other.ItemList.Add(New("1", "new", RILItemState.UNREAD));
-            other.ItemList.Add(New("2", "two", RILItemState.UNREAD));
+            other.ItemList.Add(Home.NewItem("1", "new", RILItemState.UNREAD));
+            other.ItemList.Add(Home.NewItem("2", "two", RILItemState.UNREAD));
             list.Merge(other);
             Assert.Equal(2, list.ItemList.Size());
             Assert.Equal("new", list.ItemList.Get(0).Title);
@@ -194,11 +189,11 @@ namespace LateReader.Tests
                 Directory.CreateDirectory(Home.Downloads);
                 LateReaderDB db = LateReaderDB.LoadFromFolder(Home.Data);
                 db.DownloadsFolder = Home.Downloads;
-                db.readList.Add(New("1", "one", RILItemState.READ));
-                db.updateTitleList.Add(New("2", "two", RILItemState.UNREAD));
+                db.readList.Add(Home.NewItem("1", "one", RILItemState.READ));
+                db.updateTitleList.Add(Home.NewItem("2", "two", RILItemState.UNREAD));
                 RILReadingList fresh = new RILReadingList { Since = "5" };
-                fresh.ItemList.Add(New("1", "one", RILItemState.READ));
-                fresh.ItemList.Add(New("2", "two", RILItemState.UNREAD));
+                fresh.ItemList.Add(Home.NewItem("1", "one", RILItemState.READ));
+                fresh.ItemList.Add(Home.NewItem("2", "two", RILItemState.UNREAD));
                 db.SetUpToDateReadingList(fresh);
 
                 LateReaderDB stored = LateReaderDB.LoadFromFolder(Home.Data);

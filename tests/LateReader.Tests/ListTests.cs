@@ -1,0 +1,303 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LateReader;
+using org.hs.ui;
+using StedySoft.SenseSDK;
+using Xunit;
+
+namespace LateReader.Tests
+{
+    /// <summary>J4 browse, J5 item actions, J6 archive, J8 counts and Currently Reading; and the list rules.</summary>
+    public class ListTests
+    {
+        private static RILItem[] Items()
+        {
+            return new[]
+            {
+                Home.NewItem("100", "Banana", RILItemState.UNREAD, "", "a.org"),
+                Home.NewItem("300", "apple pie", RILItemState.UNREAD, "food", "c.org"),
+                Home.NewItem("200", "Cherry", RILItemState.READ, "", "b.org"),
+            };
+        }
+
+        private static string[] Rows(HList list)
+        {
+            return Enumerable.Range(0, list.Model.GetRowCount()).Select(r => ((RILItem)list.Model.GetRowObject(r)).UniqueID).ToArray();
+        }
+
+        private static void Mouse(Control c, string method, int y)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, y, 0) });
+        }
+
+        /// <summary>Lays the rows out, then presses the first one and drags away, which selects it.</summary>
+        private static void SelectFirstRow(HList list)
+        {
+            list.DrawToBitmap(new System.Drawing.Bitmap(list.Width, list.Height), list.ClientRectangle);
+            Mouse(list, "OnMouseDown", 5);
+            Mouse(list, "OnMouseMove", 100);
+            Mouse(list, "OnMouseUp", 100);
+        }
+
+        [Fact]
+        public void TheReadingListFiltersAndSortsItsRows()
+        {
+            using (new Home())
+            {
+                Home.Store(Items());
+                LateReaderApp app = new LateReaderApp();
+                User32 user = new User32()
+                    .On<LateReaderMainForm>(f => app.ShowReadingList())
+                    .On<ReadingListForm>(f =>
+                    {
+                        HList list = User32.Find<HList>(f, "senseListCtrl");
+                        Assert.Equal(new[] { "300", "100" }, Rows(list));
+                        Assert.Equal("Displaying 2 items", User32.Find<SenseProgressbar>(f, "statusBar").StatusText);
+                        User32.Press(User32.Find<LinkLabel>(f, "lblRead"));
+                        Assert.Equal(new[] { "200" }, Rows(list));
+                        User32.Press(User32.Find<LinkLabel>(f, "lblAll"));
+                        SenseComboControl sort = User32.Find<SenseComboControl>(f, "comboBox1");
+                        sort.SelectedIndex = 1;
+                        Assert.Equal(new[] { "100", "200", "300" }, Rows(list));
+                        sort.SelectedIndex = 2;
+                        Assert.Equal(new[] { "300", "100", "200" }, Rows(list));
+                        sort.SelectedIndex = 3;
+                        Assert.Equal(new[] { "100", "200", "300" }, Rows(list));
+                        User32.Find<SenseTextboxControl>(f, "textBox1").Text = "FOOD";
+                        Assert.Equal(new[] { "300" }, Rows(list));
+                        Assert.Equal("Displaying 1 items", User32.Find<SenseProgressbar>(f, "statusBar").StatusText);
+                        SelectFirstRow(list);
+                        Assert.True(list.GetVirtualSize().Height >= 55);
+                        f.Close();
+                    })
+                    .On<LateReaderMainForm>(f => app.CloseApplication());
+                using (user)
+                    app.RunApplication();
+                Assert.Null(user.Error);
+                Assert.True(user.Done);
+            }
+        }
+
+        [Fact]
+        public void TheContextMenuMarksEditsAndQueuesTheItem()
+        {
+            using (new Home())
+            {
+                Home.Store(Items());
+                LateReaderApp app = new LateReaderApp();
+                User32 user = new User32();
+                user.On<LateReaderMainForm>(f => app.ShowReadingList())
+                    .On<ReadingListForm>(f =>
+                    {
+                        HList list = User32.Find<HList>(f, "senseListCtrl");
+                        User32.Press(User32.Find<LinkLabel>(f, "lblAll"));
+                        SelectFirstRow(list);
+                        Assert.Equal("Mark as read", Menu(list, 1).Text);
+                        Menu(list, 1).PerformClick();
+                        Assert.Equal("Mark as unread", Menu(list, 1).Text);
+                        Assert.Equal("Mark for download", Menu(list, 5).Text);
+                        Menu(list, 5).PerformClick();
+                        Assert.Equal("Unmark for download", Menu(list, 5).Text);
+                        Menu(list, 0).PerformClick();
+                        Menu(list, 3).PerformClick();
+                        Mouse(list, "OnMouseDown", 5);
+                        Mouse(list, "OnMouseUp", 5);
+                        User32.Until(() => user.Messages.Count == 2);
+                        f.Close();
+                    })
+                    .On<EditItemForm>(f =>
+                    {
+                        SensePanelTextboxItem url = User32.Find<SensePanelTextboxItem>(f, "URL");
+                        Assert.Equal("http://c.org/p300", url.Text);
+                        Assert.False(url.Enabled);
+                        User32.Find<SensePanelTextboxItem>(f, "Title").Text = "Pie";
+                        f.Menu.MenuItems[0].PerformClick();
+                    })
+                    .Message()
+                    .Message();
+                user.On<LateReaderMainForm>(f => app.CloseApplication());
+                using (user)
+                    app.RunApplication();
+                Assert.Null(user.Error);
+                Assert.True(user.Done);
+                Assert.StartsWith("Selected page text is not available offline", user.Messages[0]);
+                Assert.Equal(user.Messages[0], user.Messages[1]);
+
+                LateReaderDB stored = LateReaderDB.LoadFromFolder(Home.Data);
+                RILItem item = stored.ReadingList.ItemList.GetEnumerable().Cast<RILItem>().First(i => i.UniqueID == "300");
+                Assert.Equal("Pie", item.Title);
+                Assert.Equal(RILItemStateEx.READ, item.StateEx);
+                Assert.True(item.PageMarkedForDownloadLess);
+                Assert.True(stored.readList.Contains(item));
+                Assert.True(stored.updateTitleList.Contains(item));
+            }
+        }
+
+        [Fact]
+        public void MarkAsUnreadInTheArchiveMovesTheItemBackAsNew()
+        {
+            using (new Home())
+            {
+                Home.Store(Items(), Home.NewItem("400", "Old", RILItemState.READ));
+                LateReaderApp app = new LateReaderApp();
+                User32 user = new User32()
+                    .On<LateReaderMainForm>(f => app.ShowArchiveList())
+                    .On<ReadingListForm>(f =>
+                    {
+                        Assert.Equal("Archive List", User32.Find<SenseHeaderControl>(f, "panel2").Text);
+                        HList list = User32.Find<HList>(f, "senseListCtrl");
+                        Assert.Equal(new[] { "400" }, Rows(list));
+                        SelectFirstRow(list);
+                        Assert.Equal("Mark as unread", Menu(list, 1).Text);
+                        Menu(list, 1).PerformClick();
+                        Assert.Empty(Rows(list));
+                        f.Close();
+                    })
+                    .On<LateReaderMainForm>(f => app.CloseApplication());
+                using (user)
+                    app.RunApplication();
+                Assert.Null(user.Error);
+                LateReaderDB stored = LateReaderDB.LoadFromFolder(Home.Data);
+                stored.DownloadsFolder = Home.Downloads;
+                Assert.Equal(0, stored.LoadArchive().ItemList.Size());
+                RILItem back = stored.ReadingList.ItemList.GetEnumerable().Cast<RILItem>().Single(i => i.UniqueID == "400");
+                Assert.Equal(RILItemStateEx.NEW, back.StateEx);
+                Assert.True(stored.newList.Contains(back));
+            }
+        }
+
+        [Fact]
+        public void TheMainWindowCountsTheListsAndCurrentlyReadingReopensTheLastItem()
+        {
+            using (new Home())
+            {
+                RILItem[] items = Items();
+                LateReaderDB db = Home.Store(items, Home.NewItem("400", "Old", RILItemState.READ));
+                LateReaderApp app = new LateReaderApp();
+                User32 user = new User32()
+                    .On<LateReaderMainForm>(f =>
+                    {
+                        User32.Activate(f);
+                        SenseListControl list = User32.Find<SenseListControl>(f, "senseListCtrl");
+                        Assert.Equal("Total : 3,  New: 2, Read : 1, Downloaded : 0", list[0].SecondaryText);
+                        Assert.Equal("Total : 1, Downloaded : 0", list[2].SecondaryText);
+                        Assert.Equal("", list[1].SecondaryText);
+                        app.ShowCurrentlyReading();
+                        RILItem item = app.ReadingList.ItemList.Get(0);
+                        db.SavePageText(item, false, new RILPageText { Text = "<p>Body</p>" });
+                        item.SetPageTextAvailable(false, true);
+                        app.ShowPageText(item, false);
+                        app.ShowCurrentlyReading();
+                        User32.Activate(f);
+                        Assert.Equal("Banana", list[1].SecondaryText);
+                        Assert.StartsWith("Total : 3,  New: 2, Read : 1, Downloaded : 0", list[0].SecondaryText);
+                        app.CloseApplication();
+                    })
+                    .Message()
+                    .On<CurrentlyReadingForm>(f => f.Close())
+                    .On<CurrentlyReadingForm>(f =>
+                    {
+                        Assert.Equal("Show Less", ShowMoreLessLabel(f));
+                        f.Close();
+                    });
+                using (user)
+                    app.RunApplication();
+                Assert.Null(user.Error);
+                Assert.True(user.Done);
+                Assert.Equal("You do not have a currently reading item!", user.Messages[0]);
+            }
+        }
+
+        private static string ShowMoreLessLabel(CurrentlyReadingForm f)
+        {
+            org.hs.ui.html.SimpleHTMLControl text = User32.Find<org.hs.ui.html.SimpleHTMLControl>(f, "htmlDisplay");
+            return Menu(text, 2).Text;
+        }
+
+        /// <summary>Opens the context menu (its labels follow the item) and returns one of its items.</summary>
+        private static MenuItem Menu(org.hs.ui.ScrollableControl c, int index)
+        {
+            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(c.PopupMenu, new object[] { EventArgs.Empty });
+            return c.PopupMenu.MenuItems[index];
+        }
+
+        [Fact]
+        public void TheFilteredViewFollowsStatusTextAndChangesToTheList()
+        {
+            RILReadingList list = new RILReadingList();
+            foreach (RILItem i in Items()) list.ItemList.Add(i);
+            list.StatusFilter = RILItemStateEx.NOT_DEFINED;
+            Assert.Equal(3, list.FilteredItemList.Count);
+            list.StatusFilter = RILItemStateEx.NEW;
+            Assert.Equal(2, list.FilteredItemList.Count);
+            list.TitleTagFilter = "pie";
+            Assert.Equal("300", list.FilteredItemList[0].UniqueID);
+            Assert.Equal(1, list.FilteredItemList.Count);
+            list.TitleTagFilter = null;
+            Assert.Equal(2, list.FilteredItemList.Count);
+            list.ItemList.Add(Home.NewItem("500", "New one", RILItemState.UNREAD));
+            Assert.Equal(2, list.FilteredItemList.Count);
+            list.FilteredItemList.Dirty = true;
+            Assert.Equal(3, list.FilteredItemList.Count);
+
+            int total = 0, read = 0, unread = 0, downloaded = 0;
+            list.ItemList.Get(0).PageTextStateLess = RILPageTextState.AVAILABLE;
+            list.GetCounts(ref total, ref read, ref unread, ref downloaded);
+            Assert.Equal(new[] { 4, 1, 3, 1 }, new[] { total, read, unread, downloaded });
+        }
+
+        [Fact]
+        public void AReadToggleThatUndoesAnUnsyncedChangeCancelsIt()
+        {
+            LateReaderDB db = new LateReaderDB();
+            RILItem item = Home.NewItem("1", "t", RILItemState.UNREAD);
+            db.ToggleReadMark(item);
+            Assert.True(db.readList.Contains(item));
+            Assert.Equal(RILItemStateEx.READ, item.StateEx);
+            db.ToggleReadMark(item);
+            Assert.Equal(0, db.readList.Size() + db.newList.Size());
+            Assert.Equal(RILItemStateEx.NEW, item.StateEx);
+
+            RILItem read = Home.NewItem("2", "t", RILItemState.READ);
+            db.ToggleReadMark(read);
+            Assert.True(db.newList.Contains(read));
+            Assert.Throws<ArgumentException>(() => db.ToggleArchieveItemReadMark(new RILReadingList(), item));
+        }
+
+        [Fact]
+        public void ItemsCompareByIdAndDeriveTheirStateAndSite()
+        {
+            RILItem a = Home.NewItem("1", "t", RILItemState.UNREAD);
+            Assert.Equal(a, Home.NewItem("1", "other", RILItemState.READ));
+            Assert.NotEqual(new RILItem(), new RILItem());
+            Assert.Equal(RILItemStateEx.NEW, a.StateEx);
+            Assert.Equal(RILItemStateEx.READ, Home.NewItem("2", "t", RILItemState.READ).StateEx);
+            RILItem ported = new RILItem { URL = "http://example.org:8091/a/b.html?x=1" };
+            Assert.Equal("example.org", ported.GetSite());
+            Assert.Equal("http://example.org:8091/favicon.ico", ported.GetFaviconURL());
+        }
+
+        [Fact]
+        public void TheStoreKeepsItsListsAndCurrentItemAcrossALoad()
+        {
+            using (new Home())
+            {
+                LateReaderDB db = Home.Store(Items());
+                db.ToggleReadMark(db.ReadingList.ItemList.Get(0));
+                db.CurrentlyReadingItem = db.ReadingList.ItemList.Get(1);
+                db.CurrentlyReadingIsLessMode = true;
+                db.Save();
+                LateReaderDB stored = LateReaderDB.LoadFromFolder(Home.Data);
+                Assert.Equal(3, stored.ReadingList.ItemList.Size());
+                Assert.Equal("100", stored.readList.Get(0).UniqueID);
+                Assert.Equal("300", stored.CurrentlyReadingItem.UniqueID);
+                Assert.True(stored.CurrentlyReadingIsLessMode);
+            }
+        }
+    }
+}
