@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -199,7 +200,14 @@ namespace LateReader.Tests
             top.BeginInvoke((MethodInvoker)delegate
             {
                 try { act(top); }
-                catch (Exception x) { Error = x; steps.Clear(); Application.Exit(); }
+                catch (Exception x)
+                {
+                    Error = x;
+                    steps.Clear();
+                    foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+                        f.Close();
+                    Application.Exit();
+                }
                 finally { busy.Remove(top); }
             });
         }
