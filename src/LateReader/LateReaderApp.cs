@@ -115,8 +115,13 @@ namespace LateReader
 			nextDialog.Activated += new EventHandler(nextDialog_Activated);
 			nextDialog.Closing += new CancelEventHandler(nextDialog_Closing);
 			nextDialog.ShowDialog();
+			readingListForm.KeepHandle();
 			formStack.Pop();
 			formStack.Peek().Visible = true;
+			// On the desktop the window shown again is not always activated again, so the main
+			// window's entries are refreshed here as its Activated handler does.
+			if(formStack.Peek() == mainForm)
+				mainForm.UpdateInfo();
 		}
 
 		/// <summary>

@@ -278,6 +278,14 @@ namespace LateReader
 			}
 
 
+			UpdateInfo();
+		}
+
+		/// <summary>
+		/// Shows the current item and the counts of both lists under their entries.
+		/// </summary>
+		public void UpdateInfo()
+		{
 			UpdateCurrentlyReadingInfo();
 			UpdateReadingListInfo();
 			UpdateArchiveListInfo();

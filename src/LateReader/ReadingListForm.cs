@@ -79,9 +79,7 @@ namespace LateReader {
             renderer = new ReadingListRowRenderer(lateReader); 
 
             InitializeComponent();
-            // Sync and the list model report through Invoke on this screen, which needs its window
-            // handle before the screen is first shown.
-            CreateHandle();
+            KeepHandle();
 
             // The status updater needs the status bar, which exists only after InitializeComponent
             // has run.
@@ -395,6 +393,16 @@ namespace LateReader {
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Sync and the list model report through Invoke on this screen, also while it is not
+        /// shown, so it needs a window handle before it is first shown and again each time it has
+        /// closed (the desktop framework destroys a dialog's window then).
+        /// </summary>
+        public void KeepHandle() {
+            if(!IsHandleCreated)
+                CreateHandle();
+        }
 
         /// <summary>Set sync status error</summary>
         public void SetSyncStatusErrorText(String error) {

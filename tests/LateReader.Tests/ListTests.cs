@@ -145,7 +145,12 @@ namespace LateReader.Tests
                 Home.Store(Items(), Home.NewItem("400", "Old", RILItemState.READ));
                 LateReaderApp app = new LateReaderApp();
                 User32 user = new User32()
-                    .On<LateReaderMainForm>(f => app.ShowArchiveList())
+                    .On<LateReaderMainForm>(f =>
+                    {
+                        app.ShowReadingList();
+                        app.ShowArchiveList();
+                    })
+                    .On<ReadingListForm>(f => f.Close())
                     .On<ReadingListForm>(f =>
                     {
                         Assert.Equal("Archive List", User32.Find<SenseHeaderControl>(f, "panel2").Text);
