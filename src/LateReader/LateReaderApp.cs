@@ -409,6 +409,9 @@ namespace LateReader
 			}catch(ThreadAbortException){
 			}finally{
 			isSyncing = false;
+			// A stopped or refused sync never reaches 100%, so the Sync menu item is put back
+			// here too.
+			readingListForm.InvokeSyncFinished();
 			SetSyncProgress(0);
 			SetSyncStatusText("");
 			if(syncErrorStatus!=null)

@@ -77,7 +77,7 @@ namespace LateReader.Tests
         }
 
         [Fact]
-        public void ARefusedSyncShowsTheServiceErrorInTheStatusBar()
+        public void ARefusedSyncShowsTheServiceErrorAndSyncCanBeStopped()
         {
             using (new Home())
             {
@@ -92,7 +92,14 @@ namespace LateReader.Tests
                     .On<ReadingListForm>(f =>
                     {
                         SyncAndWait(app, f);
+                        Assert.Equal("Sync", f.Menu.MenuItems[1].Text);
                         error = User32.Find<org.hs.ui.SenseProgressbar>(f, "statusBar").StatusErrorText;
+                        f.Menu.MenuItems[1].PerformClick();
+                        f.Menu.MenuItems[1].PerformClick();
+                        Assert.False(f.Menu.MenuItems[1].Enabled);
+                        User32.UntilSynced(app);
+                        Assert.True(f.Menu.MenuItems[1].Enabled);
+                        Assert.Equal("Sync", f.Menu.MenuItems[1].Text);
                         f.Close();
                     })
                     .On<LateReaderMainForm>(f => app.CloseApplication()))
