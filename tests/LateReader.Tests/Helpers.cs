@@ -251,6 +251,33 @@ namespace LateReader.Tests
                 .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
         }
 
+        /// <summary>
+        /// Runs the program as Program.Main does with these steps played, then Exit; fails on a
+        /// step's error or on a step never reached.
+        /// </summary>
+        public void Play(LateReaderApp app)
+        {
+            On<LateReaderMainForm>(f => app.CloseApplication());
+            using (this)
+                app.RunApplication();
+            Xunit.Assert.Null(Error);
+            Xunit.Assert.True(Done);
+        }
+
+        public static void Mouse(Control c, string method, int x, int y)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        /// <summary>Opens the context menu (its labels follow the item) and returns one of its items.</summary>
+        public static MenuItem Menu(org.hs.ui.ScrollableControl c, int index)
+        {
+            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(c.PopupMenu, new object[] { EventArgs.Empty });
+            return c.PopupMenu.MenuItems[index];
+        }
+
         /// <summary>A click on a label or link.</summary>
         public static void Press(Control c)
         {

@@ -28,19 +28,13 @@ namespace LateReader.Tests
             return Enumerable.Range(0, list.Model.GetRowCount()).Select(r => ((RILItem)list.Model.GetRowObject(r)).UniqueID).ToArray();
         }
 
-        private static void Mouse(Control c, string method, int y)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, y, 0) });
-        }
-
         /// <summary>Lays the rows out, then presses the first one and drags away, which selects it.</summary>
         private static void SelectFirstRow(HList list)
         {
             list.DrawToBitmap(new System.Drawing.Bitmap(list.Width, list.Height), list.ClientRectangle);
-            Mouse(list, "OnMouseDown", 5);
-            Mouse(list, "OnMouseMove", 100);
-            Mouse(list, "OnMouseUp", 100);
+            User32.Mouse(list, "OnMouseDown", 10, 5);
+            User32.Mouse(list, "OnMouseMove", 10, 100);
+            User32.Mouse(list, "OnMouseUp", 10, 100);
         }
 
         [Fact]
@@ -73,12 +67,8 @@ namespace LateReader.Tests
                         SelectFirstRow(list);
                         Assert.True(list.GetVirtualSize().Height >= 55);
                         f.Close();
-                    })
-                    .On<LateReaderMainForm>(f => app.CloseApplication());
-                using (user)
-                    app.RunApplication();
-                Assert.Null(user.Error);
-                Assert.True(user.Done);
+                    });
+                user.Play(app);
             }
         }
 
@@ -96,16 +86,16 @@ namespace LateReader.Tests
                         HList list = User32.Find<HList>(f, "senseListCtrl");
                         User32.Press(User32.Find<LinkLabel>(f, "lblAll"));
                         SelectFirstRow(list);
-                        Assert.Equal("Mark as read", Menu(list, 1).Text);
-                        Menu(list, 1).PerformClick();
-                        Assert.Equal("Mark as unread", Menu(list, 1).Text);
-                        Assert.Equal("Mark for download", Menu(list, 5).Text);
-                        Menu(list, 5).PerformClick();
-                        Assert.Equal("Unmark for download", Menu(list, 5).Text);
-                        Menu(list, 0).PerformClick();
-                        Menu(list, 3).PerformClick();
-                        Mouse(list, "OnMouseDown", 5);
-                        Mouse(list, "OnMouseUp", 5);
+                        Assert.Equal("Mark as read", User32.Menu(list, 1).Text);
+                        User32.Menu(list, 1).PerformClick();
+                        Assert.Equal("Mark as unread", User32.Menu(list, 1).Text);
+                        Assert.Equal("Mark for download", User32.Menu(list, 5).Text);
+                        User32.Menu(list, 5).PerformClick();
+                        Assert.Equal("Unmark for download", User32.Menu(list, 5).Text);
+                        User32.Menu(list, 0).PerformClick();
+                        User32.Menu(list, 3).PerformClick();
+                        User32.Mouse(list, "OnMouseDown", 10, 5);
+                        User32.Mouse(list, "OnMouseUp", 10, 5);
                         User32.Until(() => user.Messages.Count == 2);
                         f.Close();
                     })
@@ -119,11 +109,7 @@ namespace LateReader.Tests
                     })
                     .Message()
                     .Message();
-                user.On<LateReaderMainForm>(f => app.CloseApplication());
-                using (user)
-                    app.RunApplication();
-                Assert.Null(user.Error);
-                Assert.True(user.Done);
+                user.Play(app);
                 Assert.StartsWith("Selected page text is not available offline", user.Messages[0]);
                 Assert.Equal(user.Messages[0], user.Messages[1]);
 
@@ -157,15 +143,12 @@ namespace LateReader.Tests
                         HList list = User32.Find<HList>(f, "senseListCtrl");
                         Assert.Equal(new[] { "400" }, Rows(list));
                         SelectFirstRow(list);
-                        Assert.Equal("Mark as unread", Menu(list, 1).Text);
-                        Menu(list, 1).PerformClick();
+                        Assert.Equal("Mark as unread", User32.Menu(list, 1).Text);
+                        User32.Menu(list, 1).PerformClick();
                         Assert.Empty(Rows(list));
                         f.Close();
-                    })
-                    .On<LateReaderMainForm>(f => app.CloseApplication());
-                using (user)
-                    app.RunApplication();
-                Assert.Null(user.Error);
+                    });
+                user.Play(app);
                 LateReaderDB stored = LateReaderDB.LoadFromFolder(Home.Data);
                 stored.DownloadsFolder = Home.Downloads;
                 Assert.Equal(0, stored.LoadArchive().ItemList.Size());
@@ -220,15 +203,7 @@ namespace LateReader.Tests
         private static string ShowMoreLessLabel(CurrentlyReadingForm f)
         {
             org.hs.ui.html.SimpleHTMLControl text = User32.Find<org.hs.ui.html.SimpleHTMLControl>(f, "htmlDisplay");
-            return Menu(text, 2).Text;
-        }
-
-        /// <summary>Opens the context menu (its labels follow the item) and returns one of its items.</summary>
-        private static MenuItem Menu(org.hs.ui.ScrollableControl c, int index)
-        {
-            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(c.PopupMenu, new object[] { EventArgs.Empty });
-            return c.PopupMenu.MenuItems[index];
+            return User32.Menu(text, 2).Text;
         }
 
         [Fact]

@@ -24,13 +24,6 @@ namespace LateReader.Tests
                 c.DrawToBitmap(b, c.ClientRectangle);
         }
 
-        private static MenuItem Menu(org.hs.ui.ScrollableControl c, int index)
-        {
-            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(c.PopupMenu, new object[] { EventArgs.Empty });
-            return c.PopupMenu.MenuItems[index];
-        }
-
         private static void Key(Control c, Keys key)
         {
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -64,33 +57,29 @@ namespace LateReader.Tests
                         Key(text, Keys.Up);
                         Assert.Equal(0, text.GetVisibleRectangle().Y);
                         Key(text, Keys.Down);
-                        Menu(text, 9).PerformClick();
+                        User32.Menu(text, 9).PerformClick();
                         Assert.Equal(0, text.GetVisibleRectangle().Y);
 
-                        Assert.True(Menu(text, 1).MenuItems[2].Checked);
-                        Menu(text, 1).MenuItems[4].PerformClick();
-                        Assert.True(Menu(text, 1).MenuItems[4].Checked);
+                        Assert.True(User32.Menu(text, 1).MenuItems[2].Checked);
+                        User32.Menu(text, 1).MenuItems[4].PerformClick();
+                        Assert.True(User32.Menu(text, 1).MenuItems[4].Checked);
                         Draw(text);
                         Assert.True(text.GetVirtualSize().Height > normal);
 
-                        Assert.Equal("Use night colors", Menu(text, 0).Text);
-                        Menu(text, 0).PerformClick();
+                        Assert.Equal("Use night colors", User32.Menu(text, 0).Text);
+                        User32.Menu(text, 0).PerformClick();
                         Assert.Equal(LateReaderSettings.HexToColor("#000000"), text.BgColor);
-                        Assert.Equal("Use day colors", Menu(text, 0).Text);
+                        Assert.Equal("Use day colors", User32.Menu(text, 0).Text);
 
-                        Assert.Equal("Show More", Menu(text, 2).Text);
-                        Menu(text, 2).PerformClick();
+                        Assert.Equal("Show More", User32.Menu(text, 2).Text);
+                        User32.Menu(text, 2).PerformClick();
                         User32.Until(() => user.Messages.Count == 1);
-                        Menu(text, 5).PerformClick();
+                        User32.Menu(text, 5).PerformClick();
                         Assert.Contains("Text of /a", text.DocumentText);
-                        Menu(text, 8).PerformClick();
+                        User32.Menu(text, 8).PerformClick();
                     })
                     .Message();
-                user.On<LateReaderMainForm>(f => app.CloseApplication());
-                using (user)
-                    app.RunApplication();
-                Assert.Null(user.Error);
-                Assert.True(user.Done);
+                user.Play(app);
                 Assert.StartsWith("Selected page text is not available offline", user.Messages[0]);
                 LateReaderSettings s = LateReaderSettings.LoadFromFolder(Home.Folder);
                 Assert.Equal(FontSizeType.HUGE, s.FontSize);
@@ -168,8 +157,8 @@ namespace LateReader.Tests
 
             text.Scroll(0, 0);
             text.Scroller = new org.hs.ui.physics.SimplePageScroller();
-            Mouse(text, "OnMouseDown", 5, 190);
-            Mouse(text, "OnMouseUp", 5, 190);
+            User32.Mouse(text, "OnMouseDown", 5, 190);
+            User32.Mouse(text, "OnMouseUp", 5, 190);
             User32.Until(() => text.GetVisibleRectangle().Y != 0);
             Assert.Equal(200 - 2 * text.TopBottomMargin, text.GetVisibleRectangle().Y);
 
@@ -178,12 +167,6 @@ namespace LateReader.Tests
             Assert.Equal(0, text.GetVisibleRectangle().Y);
             Assert.True(text.GetVirtualSize().Height > 100);
             form.Close();
-        }
-
-        private static void Mouse(Control c, string method, int x, int y)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
         }
 
         [Fact]
@@ -196,19 +179,19 @@ namespace LateReader.Tests
             r.LongTap += e => seen.Add("long");
             r.Flick += e => seen.Add(e.VerticalVelocity > 0 ? "flick down" : "flick up");
 
-            Mouse(c, "OnMouseDown", 5, 5);
-            Mouse(c, "OnMouseUp", 6, 5);
+            User32.Mouse(c, "OnMouseDown", 5, 5);
+            User32.Mouse(c, "OnMouseUp", 6, 5);
             User32.Until(() => seen.Count == 1);
-            Mouse(c, "OnMouseDown", 5, 5);
+            User32.Mouse(c, "OnMouseDown", 5, 5);
             User32.Until(() => seen.Count == 2);
-            Mouse(c, "OnMouseUp", 5, 5);
-            Mouse(c, "OnMouseDown", 5, 10);
+            User32.Mouse(c, "OnMouseUp", 5, 5);
+            User32.Mouse(c, "OnMouseDown", 5, 10);
             for (int y = 50; y <= 250; y += 100)
             {
                 System.Threading.Thread.Sleep(20);
-                Mouse(c, "OnMouseMove", 5, y);
+                User32.Mouse(c, "OnMouseMove", 5, y);
             }
-            Mouse(c, "OnMouseUp", 5, 250);
+            User32.Mouse(c, "OnMouseUp", 5, 250);
             Assert.Equal(new[] { "tap 5", "long", "flick down" }, seen.ToArray());
         }
     }

@@ -63,12 +63,8 @@ namespace LateReader.Tests
                         Item<SensePanelTextboxItem>(f, "Facebook password").Text = "pw";
                         Item<SensePanelTextboxItem>(f, "Twitter password").Text = "ignored";
                         f.Close();
-                    })
-                    .On<LateReaderMainForm>(f => app.CloseApplication());
-                using (user)
-                    app.RunApplication();
-                Assert.Null(user.Error);
-                Assert.True(user.Done);
+                    });
+                user.Play(app);
 
                 LateReaderSettings s = LateReaderSettings.LoadFromFolder(Home.Folder);
                 Assert.Equal(ScrollingTypeType.PAGE_BY_PAGE_SCROLLING, s.ScrollingType);
@@ -91,7 +87,7 @@ namespace LateReader.Tests
             {
                 string before = File.ReadAllText(Path.Combine(Home.Folder, "Settings.xml"));
                 LateReaderApp app = new LateReaderApp();
-                using (new User32()
+                new User32()
                     .On<LateReaderMainForm>(f => app.ShowSettingsForm())
                     .On<SettingsForm>(f =>
                     {
@@ -103,8 +99,7 @@ namespace LateReader.Tests
                         User32.Click(Item<SensePanelOnOffItem>(f, "Page by page scrolling"));
                         f.Close();
                     })
-                    .On<LateReaderMainForm>(f => app.CloseApplication()))
-                    app.RunApplication();
+                    .Play(app);
                 Assert.Equal(before, File.ReadAllText(Path.Combine(Home.Folder, "Settings.xml")));
                 Assert.Equal(ScrollingTypeType.KINETIC_SCROLLING, app.Settings.ScrollingType);
             }

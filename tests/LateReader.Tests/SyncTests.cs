@@ -50,12 +50,8 @@ namespace LateReader.Tests
                         User32.Find<SensePanelTextboxItem>(f, "Title").Text = "A2";
                         User32.Find<SensePanelTextboxItem>(f, "Tags").Text = "t1";
                         f.Menu.MenuItems[0].PerformClick();
-                    })
-                    .On<LateReaderMainForm>(f => app.CloseApplication());
-                using (user)
-                    app.RunApplication();
-                Assert.Null(user.Error);
-                Assert.True(user.Done);
+                    });
+                user.Play(app);
 
                 string service = home.List();
                 Assert.Contains("<title>A2</title><tags>t1</tags>", service);
@@ -86,8 +82,7 @@ namespace LateReader.Tests
                 settings.Save();
                 LateReaderApp app = new LateReaderApp();
                 string error = null;
-                User32 user;
-                using (user = new User32()
+                new User32()
                     .On<LateReaderMainForm>(f => app.ShowReadingList())
                     .On<ReadingListForm>(f =>
                     {
@@ -102,9 +97,7 @@ namespace LateReader.Tests
                         Assert.Equal("Sync", f.Menu.MenuItems[1].Text);
                         f.Close();
                     })
-                    .On<LateReaderMainForm>(f => app.CloseApplication()))
-                    app.RunApplication();
-                Assert.Null(user.Error);
+                    .Play(app);
                 Assert.Equal("Username and/or password is incorrect", error);
             }
         }
