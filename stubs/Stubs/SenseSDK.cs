@@ -245,7 +245,8 @@ namespace StedySoft.SenseSDK
             int textHeight = primary.Height + (string.IsNullOrEmpty(secondaryText) ? 0 : secondary.Height);
             int y = (Height - textHeight) / 2;
             using (Brush b = new SolidBrush(fore))
-                g.DrawString(primaryText, primary, b, 8, y);
+            using (StringFormat f = new StringFormat(StringFormatFlags.NoWrap) { Trimming = StringTrimming.EllipsisCharacter })
+                g.DrawString(primaryText, primary, b, new RectangleF(8, y, Width - 8 - RightWidth, primary.Height + 2), f);
             if (!string.IsNullOrEmpty(secondaryText))
                 using (Brush b = new SolidBrush(Enabled ? SenseColors.Panel_Small : SenseColors.Panel_Small_Disabled))
                     g.DrawString(secondaryText, secondary, b, new RectangleF(8, y + primary.Height, Width - 16, Height - y - primary.Height));
@@ -253,6 +254,12 @@ namespace StedySoft.SenseSDK
             if (ShowSeparator)
                 using (Pen p = new Pen(SenseColors.Panel_Small))
                     g.DrawLine(p, 0, Height - 1, Width, Height - 1);
+        }
+
+        /// <summary>The room the item's right end takes, which its text leaves free.</summary>
+        protected virtual int RightWidth
+        {
+            get { return 8; }
         }
 
         /// <summary>Draws what the item shows at its right end.</summary>
@@ -290,6 +297,11 @@ namespace StedySoft.SenseSDK
         {
             Status = status == ItemStatus.On ? ItemStatus.Off : ItemStatus.On;
             base.Clicked();
+        }
+
+        protected override int RightWidth
+        {
+            get { return 56; }
         }
 
         protected override void PaintRight(Graphics g, Color fore)
