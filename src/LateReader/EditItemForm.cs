@@ -134,7 +134,6 @@ namespace LateReader
 		
 		private void EditItemForm_Load(object sender, EventArgs e)
 		{
-			this.Load -= new System.EventHandler(this.EditItemForm_Load);
 			this.senseListCtrl.BeginUpdate();
 			panel2.Text = "Edit Item";
 			if (senseListCtrl.Count>0)

@@ -204,7 +204,7 @@ namespace LateReader.Tests
                 {
                     Error = x;
                     steps.Clear();
-                    foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList())
                         f.Close();
                     Application.Exit();
                 }

@@ -97,6 +97,9 @@ namespace LateReader.Tests
                         User32.Mouse(list, "OnMouseDown", 10, 5);
                         User32.Mouse(list, "OnMouseUp", 10, 5);
                         User32.Until(() => user.Messages.Count == 2);
+                        User32.Find<SenseTextboxControl>(f, "textBox1").Text = "Cherry";
+                        SelectFirstRow(list);
+                        User32.Menu(list, 0).PerformClick();
                         f.Close();
                     })
                     .On<EditItemForm>(f =>
@@ -108,7 +111,13 @@ namespace LateReader.Tests
                         f.Menu.MenuItems[0].PerformClick();
                     })
                     .Message()
-                    .Message();
+                    .Message()
+                    .On<EditItemForm>(f =>
+                    {
+                        Assert.Equal("http://b.org/p200", User32.Find<SensePanelTextboxItem>(f, "URL").Text);
+                        Assert.Equal("Cherry", User32.Find<SensePanelTextboxItem>(f, "Title").Text);
+                        f.Menu.MenuItems[0].PerformClick();
+                    });
                 user.Play(app);
                 Assert.StartsWith("Selected page text is not available offline", user.Messages[0]);
                 Assert.Equal(user.Messages[0], user.Messages[1]);
@@ -120,6 +129,9 @@ namespace LateReader.Tests
                 Assert.True(item.PageMarkedForDownloadLess);
                 Assert.True(stored.readList.Contains(item));
                 Assert.True(stored.updateTitleList.Contains(item));
+                RILItem second = stored.ReadingList.ItemList.GetEnumerable().Cast<RILItem>().First(i => i.UniqueID == "200");
+                Assert.Equal("Cherry", second.Title);
+                Assert.False(stored.updateTitleList.Contains(second));
             }
         }
 
