@@ -137,11 +137,18 @@ namespace LateReader
         }
 
         /// <summary>
-        /// These events are declared here but nothing here raises them or links them to the wrapped
-        /// item's events, so handlers added to them are not fired by this class.
+        /// Handlers are added to the wrapped item's events, so the requests it raises reach them.
         /// </summary>
-        public event RequestActionHandler RequestAction;
-        public event RequestParentHandler RequestParent;
+        public event RequestActionHandler RequestAction
+        {
+            add { item.RequestAction += value; }
+            remove { item.RequestAction -= value; }
+        }
+        public event RequestParentHandler RequestParent
+        {
+            add { item.RequestParent += value; }
+            remove { item.RequestParent -= value; }
+        }
         
 
         /// <summary>

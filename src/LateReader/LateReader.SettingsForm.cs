@@ -365,9 +365,8 @@ namespace LateReader
 			this.onoffDownloadAllArchieve.Enabled =  settings.IsDownloadAllPageTextDuringSync;
 
 			this.onoffEnableAutoSync.Status =  settings.IsEnableAutoSync?StedySoft.SenseSDK.ItemStatus.On:StedySoft.SenseSDK.ItemStatus.Off;
-			// This switch is inverted against the setting: On means auto sync fetches only the
-			// list, so IsAutoSyncDownloadsItems true shows Off.
-			this.onoffDownloadOnlyListDuringAutoSync.Status =  settings.IsAutoSyncDownloadsItems?StedySoft.SenseSDK.ItemStatus.Off:StedySoft.SenseSDK.ItemStatus.On;
+			// The switch reads "Auto sync downloads items", so IsAutoSyncDownloadsItems true shows On.
+			this.onoffDownloadOnlyListDuringAutoSync.Status =  settings.IsAutoSyncDownloadsItems?StedySoft.SenseSDK.ItemStatus.On:StedySoft.SenseSDK.ItemStatus.Off;
 			// Auto-sync sub-options follow the enable switch here as well as in its change
 			// handler, since setting Status from code may not raise that handler.
 			this.onoffDownloadOnlyListDuringAutoSync.Enabled =  settings.IsEnableAutoSync;
@@ -409,9 +408,9 @@ namespace LateReader
 			result.IsDownloadAllPageTextDuringSync =  this.onoffDownloadAll.Status == StedySoft.SenseSDK.ItemStatus.On;
 			result.IsDownloadAllArchivePageTextDuringSync =  this.onoffDownloadAllArchieve.Status == StedySoft.SenseSDK.ItemStatus.On;
 			result.IsEnableAutoSync =  this.onoffEnableAutoSync.Status == StedySoft.SenseSDK.ItemStatus.On;
-			// Reads back with the same inversion as SetGUIFromSettings, so Off stores
-			// IsAutoSyncDownloadsItems as true.
-			result.IsAutoSyncDownloadsItems =  this.onoffDownloadOnlyListDuringAutoSync.Status == StedySoft.SenseSDK.ItemStatus.Off;
+			// Reads back as SetGUIFromSettings shows it, so On stores IsAutoSyncDownloadsItems as
+			// true.
+			result.IsAutoSyncDownloadsItems =  this.onoffDownloadOnlyListDuringAutoSync.Status == StedySoft.SenseSDK.ItemStatus.On;
 			// Needs a selected period whose value is an int in minutes, for example "3 hours"
 			// gives 180.
 			result.AutoSyncPeriodMinutes= (int)this.cmbAutoSyncPeriod.SelectedValue;

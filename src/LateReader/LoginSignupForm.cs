@@ -174,7 +174,7 @@ namespace LateReader
             this.txtPass1.MaxLength = 32767;
             this.txtPass1.Multiline = false;
             this.txtPass1.Name = "txtPass1";
-            this.txtPass1.PasswordChar = '\0';
+            this.txtPass1.PasswordChar = '*';
             this.txtPass1.ReadOnly = false;
             this.txtPass1.ScrollBars = System.Windows.Forms.ScrollBars.None;
             this.txtPass1.Size = new System.Drawing.Size(115, 26);
@@ -191,7 +191,7 @@ namespace LateReader
             this.txtPass2.MaxLength = 32767;
             this.txtPass2.Multiline = false;
             this.txtPass2.Name = "txtPass2";
-            this.txtPass2.PasswordChar = '\0';
+            this.txtPass2.PasswordChar = '*';
             this.txtPass2.ReadOnly = false;
             this.txtPass2.ScrollBars = System.Windows.Forms.ScrollBars.None;
             this.txtPass2.Size = new System.Drawing.Size(115, 26);

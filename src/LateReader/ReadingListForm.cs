@@ -285,6 +285,7 @@ namespace LateReader {
         }
 
         private void SetStatusLabelSelected(LinkLabel label, bool isSelected) {
+            Font oldFont = label.Font;
             if(isSelected) {
                 label.Font = this.Font;
                 label.ForeColor = System.Drawing.Color.CornflowerBlue;
@@ -294,6 +295,9 @@ namespace LateReader {
                 label.Font = new Font(this.Font.Name, this.Font.Size, FontStyle.Underline);
                 label.ForeColor = System.Drawing.Color.Blue;
             }
+            // Only the underlined fonts made here are released; the form's font stays.
+            if(oldFont != this.Font)
+                oldFont.Dispose();
         }
 
         private void lblRead_Click(object sender, EventArgs e) {

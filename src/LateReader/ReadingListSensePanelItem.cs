@@ -187,6 +187,8 @@ namespace LateReader
         #region Delegator Methods
         public void Dispose()
         {
+            popupTimer.Tick -= new EventHandler(popupTimer_Tick);
+            popupTimer.Dispose();
             item.Dispose();
         }
 
@@ -269,8 +271,8 @@ namespace LateReader
                     textMarkerXOffset = (int)Math.Round((imageSize - textMarkerSize.Width) / 2);
                     textMarkerYOffset = imageSize + 5;
                     // The minimum height keeps the image and the marker inside the row even when
-                    // the text takes less room.
-                    minHeigth = (int)Math.Round(textMarkerYOffset + textMarkerSize.Height);
+                    // the text takes less room; both start below the top margin.
+                    minHeigth = (int)Math.Round(verticalMargin + textMarkerYOffset + textMarkerSize.Height);
                 }
             }
             dirty = false;

@@ -75,9 +75,12 @@ namespace LateReader {
 		protected override void OnPaint(PaintEventArgs e) {
 			Graphics g = e.Graphics;
 			
-			if (offScreenImage == null) {
-				// The bitmap is sized once, on first paint, so it does not follow later changes to
-				// the control's size.
+			if (offScreenImage == null || offScreenImage.Width != Bounds.Width || offScreenImage.Height != Bounds.Height) {
+				// The bitmap is made again whenever the control's size has changed since it was made.
+				if (offScreenImage != null) {
+					offScreenGraphics.Dispose();
+					offScreenImage.Dispose();
+				}
 				offScreenImage = new Bitmap(Bounds.Width, Bounds.Height);
 				offScreenGraphics = Graphics.FromImage(offScreenImage);
 			}
@@ -88,19 +91,22 @@ namespace LateReader {
 			Brush fgBrush = new SolidBrush(Color.Gray);
 			
 			Rectangle drawableBounds = GetDrawableBounds();
-			offScreenG.FillRectangle(bgBrush, Bounds);
+			offScreenG.FillRectangle(bgBrush, 0, 0, Bounds.Width, Bounds.Height);
 			OnPaintOnOffScreenGraphics(offScreenG, drawableBounds);
 			// The scroll bar is drawn after the content so it covers anything the subclass painted
 			// under it.
 			DrawScrollbar(offScreenG, bgBrush, fgBrush, scrollBarW, scrollBarMargin, drawableBounds.Size);
 			g.DrawImage(offScreenImage, 0, 0);
+			bgBrush.Dispose();
+			fgBrush.Dispose();
 			base.OnPaint(e);
 		}
 		
 		protected Rectangle GetDrawableBounds() {
 			Rectangle myBounds = Bounds;
-			// Width leaves room for the bar plus a margin on each side, e.g. 5 + 2*2 = 9 pixels.
-			return new Rectangle(myBounds.X, Bounds.Y,
+			// The off-screen bitmap starts at the control's own origin, not at its location in the
+			// parent. Width leaves room for the bar plus a margin on each side, e.g. 5 + 2*2 = 9 pixels.
+			return new Rectangle(0, 0,
 			                     Bounds.Width - (scrollBarW + 2*scrollBarMargin), Bounds.Height);
 		}
 		

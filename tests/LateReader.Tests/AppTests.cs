@@ -79,10 +79,16 @@ namespace LateReader.Tests
             using (new Home(false))
             {
                 LateReaderApp app = new LateReaderApp();
+                string masks = null;
                 using (User32 user = new User32().On<LateReaderMainForm>(User32.Activate).Message()
-                    .On<LoginSignupForm>(f => f.Menu.MenuItems[0].PerformClick()))
+                    .On<LoginSignupForm>(f =>
+                    {
+                        masks = "" + User32.Find<SenseTextboxControl>(f, "txtPass1").PasswordChar + User32.Find<SenseTextboxControl>(f, "txtPass2").PasswordChar;
+                        f.Menu.MenuItems[0].PerformClick();
+                    }))
                     app.RunApplication();
                 Assert.Null(LateReaderSettings.LoadFromFolder(Home.Folder).rilUser);
+                Assert.Equal("**", masks);
             }
         }
 

@@ -25,6 +25,7 @@ namespace LateReader.Tests
                 stored.FontSize = FontSizeType.SMALL;
                 stored.Save();
                 LateReaderApp app = new LateReaderApp();
+                ItemStatus autoSyncDownloads = ItemStatus.On;
                 User32 user = new User32()
                     .On<LateReaderMainForm>(f => app.ShowSettingsForm())
                     .On<SettingsForm>(f =>
@@ -51,6 +52,7 @@ namespace LateReader.Tests
                         SensePanelOnOffItem archive = Item<SensePanelOnOffItem>(f, "Download archive during sync");
                         Assert.False(archive.Enabled);
                         Assert.False(Item<SensePanelOnOffItem>(f, "Enable automatic sync").Enabled);
+                        autoSyncDownloads = Item<SensePanelOnOffItem>(f, "Auto sync downloads items").Status;
                         User32.Click(Item<SensePanelOnOffItem>(f, "Download all during sync"));
                         Assert.True(archive.Enabled);
                         User32.Click(archive);
@@ -75,6 +77,7 @@ namespace LateReader.Tests
                 Assert.Equal("fb", s.facebookUser.Username);
                 Assert.Null(s.twitterUser);
                 Assert.Equal(360, s.AutoSyncPeriodMinutes);
+                Assert.Equal(ItemStatus.Off, autoSyncDownloads);
                 Assert.Equal(ScrollingTypeType.PAGE_BY_PAGE_SCROLLING, app.Settings.ScrollingType);
                 Assert.Equal(FontSizeType.HUGE, app.DisplayFontSize);
             }
@@ -106,7 +109,7 @@ namespace LateReader.Tests
         }
 
         [Fact]
-        public void TheAutoSyncSwitchShowsTheInverseOfDownloadingItems()
+        public void TheAutoSyncSwitchKeepsWhetherItDownloadsItems()
         {
             using (new Home())
             {
