@@ -16,7 +16,7 @@ namespace LateReader
 			string slovoedPath = FindSlovoEdPath();
 			ClipboardSupport.SetClipboardText(word);
 
-		    Process.Start(slovoedPath,"res");
+		    using (Process.Start(slovoedPath,"res")) { }
 		}
 	}
 }

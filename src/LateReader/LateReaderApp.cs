@@ -473,7 +473,7 @@ namespace LateReader
 					if(downloadTwoOptions || downloadMore)
 					{
 						SetSyncStatusText("Downloading More mode page text ("+idx+"/"+cnt+")...");
-						DownloadPageText(item, false, downloadLess, useWaitCursorToBeCalledInDownloadFunction);
+						DownloadPageText(item, false, downloadMore, useWaitCursorToBeCalledInDownloadFunction);
 						item.PageMarkedForDownloadMore = false;
 					}
 					if(downloadTwoOptions || downloadMore || downloadLess)
@@ -587,7 +587,8 @@ namespace LateReader
 				}
 			} catch (WebException) {
 				// this exception will be raised if the server didn't return favicon or the timeout has expired
-				// don't need any exception handling, just continue processing other items
+				// a partly written icon is removed so the next sync tries again; other items go on
+				File.Delete(saveFilePath);
 			}
 		}
 		
@@ -819,15 +820,18 @@ namespace LateReader
 			{
 				return GetDefaultFavicon();
 			}else{
-				// Any failure reading or decoding the icon falls back to the default image.
+				// Any failure reading or decoding the icon falls back to the default image. The file
+				// and the icon are released either way; only the drawn image is kept.
 				try{
-					System.IO.Stream iconStream = new FileStream(localIcon, FileMode.Open, FileAccess.Read);
-					Icon icon = new Icon(iconStream);
-					iconStream.Close();
-					Image image = new Bitmap(icon.Width, icon.Height);
-					using (Graphics graphics = Graphics.FromImage(image))
-						graphics.DrawIcon(icon, 0, 0);
-					return image;
+					using (System.IO.Stream iconStream = new FileStream(localIcon, FileMode.Open, FileAccess.Read))
+					using (Icon icon = new Icon(iconStream))
+					{
+						iconStream.Close();
+						Image image = new Bitmap(icon.Width, icon.Height);
+						using (Graphics graphics = Graphics.FromImage(image))
+							graphics.DrawIcon(icon, 0, 0);
+						return image;
+					}
 				}catch(Exception)
 				{
 					return GetDefaultFavicon();

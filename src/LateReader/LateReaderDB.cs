@@ -51,7 +51,13 @@ namespace LateReader
         }
 
         /// <summary>
-        /// Hands out the live lists rather than copies. A later sync clears these same objects.
+        /// The changes handed to the running sync; SetUpToDateReadingList drops only these.
+        /// </summary>
+        private RILItemList[] sentChanges;
+
+        /// <summary>
+        /// Hands out copies of the lists, so a change made while the sync runs stays queued for
+        /// the next one.
         /// </summary>
         public void GetChangesSinceLastSync(
             out RILItemList newList, 
@@ -61,11 +67,25 @@ namespace LateReader
         {
             lock (this)
             {
-                newList = this.newList;
-                readList = this.readList;
-                updateTitleList = this.updateTitleList;
-                updateTagsList = this.updateTagsList;
+                sentChanges = new RILItemList[] { new RILItemList(), new RILItemList(), new RILItemList(), new RILItemList() };
+                newList = sentChanges[0];
+                readList = sentChanges[1];
+                updateTitleList = sentChanges[2];
+                updateTagsList = sentChanges[3];
+                newList.AddAll(this.newList);
+                readList.AddAll(this.readList);
+                updateTitleList.AddAll(this.updateTitleList);
+                updateTagsList.AddAll(this.updateTagsList);
             }
+        }
+
+        /// <summary>Removes from the list the items that the running sync has sent.</summary>
+        private void ClearSent(RILItemList list, int index)
+        {
+            if (sentChanges == null)
+                return;
+            foreach (RILItem item in sentChanges[index].GetEnumerable())
+                list.Remove(item);
         }
 
         /// <summary>
@@ -80,11 +100,12 @@ namespace LateReader
                 // combine to me user's view
                 this.ReadingList.Merge(readingList);
 
-                // clear changes
-                this.newList.Clear();
-                this.readList.Clear();
-                this.updateTitleList.Clear();
-                this.updateTagsList.Clear();
+                // clear the changes that were sent
+                ClearSent(this.newList, 0);
+                ClearSent(this.readList, 1);
+                ClearSent(this.updateTitleList, 2);
+                ClearSent(this.updateTagsList, 3);
+                sentChanges = null;
 
                 // move read items to achieve
                 RILReadingList archiveList = LoadArchive();
@@ -135,8 +156,15 @@ namespace LateReader
 
             XmlSerializer serializer = new XmlSerializer(typeof(RILReadingList));
             TextReader reader = new StreamReader(archiveReadingListFilePath);
-            RILReadingList archiveReadingList = (RILReadingList)serializer.Deserialize(reader);
-            reader.Close();
+            RILReadingList archiveReadingList;
+            try
+            {
+                archiveReadingList = (RILReadingList)serializer.Deserialize(reader);
+            }
+            finally
+            {
+                reader.Close();
+            }
 
             AdjustPageTextStates(archiveReadingList);
 
@@ -176,8 +204,15 @@ namespace LateReader
 
             XmlSerializer serializer = new XmlSerializer(typeof(RILPageText));
             TextReader reader = new StreamReader(pageTextFilePath);
-            RILPageText pageText = (RILPageText) serializer.Deserialize(reader);
-            reader.Close();
+            RILPageText pageText;
+            try
+            {
+                pageText = (RILPageText) serializer.Deserialize(reader);
+            }
+            finally
+            {
+                reader.Close();
+            }
 
             pageText.IsLessMode = isLessMode;
             pageText.RelatedRILItem = item;
@@ -262,8 +297,14 @@ namespace LateReader
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(LateReaderDB));
                 TextReader reader = new StreamReader(settingsFile);
-                lateReaderDB = (LateReaderDB)serializer.Deserialize(reader);
-                reader.Close();
+                try
+                {
+                    lateReaderDB = (LateReaderDB)serializer.Deserialize(reader);
+                }
+                finally
+                {
+                    reader.Close();
+                }
             }
 
             lateReaderDB.lateReaderFolder = lateReaderFolder;
@@ -378,8 +419,14 @@ namespace LateReader
             this.ContentType = response.Headers["Content-Type"];
 
             StreamReader reader = new StreamReader(response.GetResponseStream());
-            this.Text = reader.ReadToEnd();
-            reader.Close();
+            try
+            {
+                this.Text = reader.ReadToEnd();
+            }
+            finally
+            {
+                reader.Close();
+            }
         }
     }
 }

@@ -165,9 +165,12 @@ namespace LateReader {
                 // DTD processing is refused while reading the settings file.
                 xmlSettings.ProhibitDtd = true;
                 System.Xml.XmlReader xmlReader = System.Xml.XmlReader.Create(reader, xmlSettings);
-                settings = (LateReaderSettings)ser.Deserialize(xmlReader);
-                xmlReader.Close();
-                reader.Close();
+                try {
+                    settings = (LateReaderSettings)ser.Deserialize(xmlReader);
+                } finally {
+                    xmlReader.Close();
+                    reader.Close();
+                }
             }
             // The folder is not serialized with the settings, so it is set after loading; Save
             // depends on it being set.

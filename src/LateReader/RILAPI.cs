@@ -154,12 +154,23 @@ namespace LateReader
         protected RILResponse MakeGenericAPICall(String methodName, RILResponseValue value, params String[] paramValuePairs)
         {
             RILResponse rilResponse = new RILResponse();
+            WebResponse response = null;
 
             try
             {
                 String url = this.ConstructGETMethodURL(methodName, paramValuePairs);
                 WebRequest request = System.Net.WebRequest.Create(url);
-                WebResponse response = request.GetResponse();
+                try
+                {
+                    response = request.GetResponse();
+                }
+                catch (WebException e)
+                {
+                    // A refusal comes with its HTTP status; its headers still say why.
+                    if (e.Response == null)
+                        throw;
+                    response = e.Response;
+                }
 
                 ProcessResponseHeader(response.Headers, ref rilResponse);
 
@@ -177,6 +188,11 @@ namespace LateReader
                 rilResponse.LocalError = e;
                 rilResponse.Status = RILResponseStatusType.LOCAL_ERROR;
                 rilResponse.StatusMessage = e.Message;
+            }
+            finally
+            {
+                if (response != null)
+                    response.Close();
             }
 
             return rilResponse;

@@ -94,7 +94,8 @@ namespace LateReader
 			if (obj == null || obj.GetType() != this.GetType()) return false;
 			RILItem other = (RILItem)obj;
 
-			// Items without an ID are never equal, not even to themselves.
+			// An item without an ID equals only itself.
+			if (ReferenceEquals(this, obj)) return true;
 			if (this.UniqueID == null || other.UniqueID == null) return false;
 			return UniqueID.Equals(other.UniqueID);
 		}
@@ -110,7 +111,8 @@ namespace LateReader
 		{
 			// The authority keeps a port, so the icon comes from the same server as the page.
 			String site = new Uri(this.URL).Authority;
-			int indexOfSite = URL.IndexOf(site);
+			// The authority comes lowercased, so it is looked up in the URL ignoring case.
+			int indexOfSite = URL.IndexOf(site, StringComparison.OrdinalIgnoreCase);
 			String result = URL.Substring(0, indexOfSite + site.Length) + "/favicon.ico";
 			return result;
 		}
@@ -124,14 +126,15 @@ namespace LateReader
 		}
 
 		/// <summary>
-		/// The page text is always marked AVAILABLE; isAvailable is not read.
+		/// Marks the page text of the mode AVAILABLE, or NOT_AVAILABLE when isAvailable is false.
 		/// </summary>
 		public void SetPageTextAvailable(bool isLessMode, bool isAvailable)
 		{
+			RILPageTextState state = isAvailable ? RILPageTextState.AVAILABLE : RILPageTextState.NOT_AVAILABLE;
 			if(isLessMode)
-				this.PageTextStateLess=RILPageTextState.AVAILABLE;
+				this.PageTextStateLess=state;
 			else
-				this.PageTextStateMore=RILPageTextState.AVAILABLE;
+				this.PageTextStateMore=state;
 		}
 
 	}

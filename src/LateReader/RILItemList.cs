@@ -118,23 +118,28 @@ namespace LateReader
 
 		/** +++ private method +++ */
 		private string toJASONString(bool isTitleIncluded, bool isTagsIncluded) {
-			// Output is keyed by position, for example { "0":{"url":"a", "title":"b" } }; values
-			// are inserted as they are, without escaping quotes.
+			// Output is keyed by position, for example { "0":{"url":"a", "title":"b" } }; quotes
+			// and backslashes in the values are escaped.
 			string json = "{ ";
 			for(int i = 0; i < list.Count; i++){
 				if(i != 0)
 					json += ", ";
 				json += "\""+i+"\":{";
 				RILItem item = (RILItem)list[i];
-				json += "\"url\":\""+item.URL+"\"";
+				json += "\"url\":\""+Escape(item.URL)+"\"";
 				if(isTitleIncluded)
-					json += ", \"title\":\""+item.Title+"\"";
+					json += ", \"title\":\""+Escape(item.Title)+"\"";
 				if(isTagsIncluded)
-					json += ", \"tags\":\""+item.Tags+"\"";
+					json += ", \"tags\":\""+Escape(item.Tags)+"\"";
 				json += " }";
 			}
 			json += " }";
 			return json;
+		}
+
+		/// <summary>Escapes a value for a JSON string; null stays null.</summary>
+		private static string Escape(string value) {
+			return value == null ? null : value.Replace("\\", "\\\\").Replace("\"", "\\\"");
 		}
 	}
 }

@@ -102,7 +102,7 @@ namespace LateReader
 		
 		/// <summary>
 		/// Archived items move to destination; the rest keep their order. Only this list is locked,
-		/// not destination.
+		/// not destination. Both filtered views are marked for rebuilding.
 		/// </summary>
 		public void MoveReadItemsTo(RILReadingList destination)
 		{
@@ -119,6 +119,8 @@ namespace LateReader
 				}
 				ItemList.Clear();
 				ItemList.AddAll(resultList);				
+				filteredItemList.Dirty = true;
+				destination.FilteredItemList.Dirty = true;
 			}
 		}
 
@@ -131,10 +133,14 @@ namespace LateReader
 		public void LoadFromResponse(WebResponse response)
 		{
 			StreamReader sr = new StreamReader (response.GetResponseStream());
-			// The body has several top-level elements, so everything after the first line (taken
-			// as the XML declaration) is wrapped in one root so XmlDocument can parse it.
-			string xml = sr.ReadLine() + "<dummy_root>" + sr.ReadToEnd() + "</dummy_root>";
-			sr.Close ();
+			string xml;
+			try {
+				// The body has several top-level elements, so everything after the first line
+				// (taken as the XML declaration) is wrapped in one root so XmlDocument can parse it.
+				xml = sr.ReadLine() + "<dummy_root>" + sr.ReadToEnd() + "</dummy_root>";
+			} finally {
+				sr.Close ();
+			}
 			
 			XmlDocument xmlDoc = new XmlDocument ();
 			// A null resolver stops DTDs and external entities in the response from being fetched.
@@ -165,6 +171,8 @@ namespace LateReader
 					RILItemState.READ : RILItemState.UNREAD);
 				this.ItemList.Add (item);
 			}
+			// The items were replaced, so the filtered view is rebuilt on its next use.
+			filteredItemList.Dirty = true;
 		}
 		
 		public void Sort(ReadingListSortType sortType)

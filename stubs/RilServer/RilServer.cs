@@ -1,7 +1,7 @@
 // Stand-in for the read-it-later web service that RILAPI calls: a small HTTP server on
 // 127.0.0.1 with the methods auth, signup, add, send, get and text. Users and their lists live
-// in memory while it runs. The outcome of each call is in the Status header ("200 OK", or 400,
-// 401 with the reason in X-Error), as RILAPI.ProcessResponseHeader reads it.
+// in memory while it runs. The outcome of each call is the HTTP status and the Status header
+// ("200 OK", or 400, 401 with the reason in X-Error), as RILAPI.ProcessResponseHeader reads it.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -147,6 +147,7 @@ namespace RilServer
                 Refuse(out status, out error, "400 Invalid request", e.Message);
                 body = "";
             }
+            response.StatusCode = int.Parse(status.Substring(0, 3));
             response.Headers["Status"] = status;
             if (error != null)
                 response.Headers["X-Error"] = Ascii(error);
@@ -186,8 +187,8 @@ namespace RilServer
         }
 
         /// <summary>
-        /// Applies the lists RILItemList writes: { "0":{"url":"a", "title":"b" }, ... }, the
-        /// values not escaped.
+        /// Applies the lists RILItemList writes: { "0":{"url":"a", "title":"b" }, ... }, with
+        /// quotes and backslashes in the values escaped.
         /// </summary>
         private void Send(User user, NameValueCollection query)
         {
@@ -219,8 +220,8 @@ namespace RilServer
             foreach (Match m in Regex.Matches(json, "\"\\d+\":\\{(.*?)\\s*\\}(?=\\s*(,\\s*\"\\d+\":\\{|\\}\\s*$))"))
             {
                 Dictionary<string, string> entry = new Dictionary<string, string>();
-                foreach (Match f in Regex.Matches(m.Groups[1].Value, "\"(\\w+)\":\"(.*?)\"(?=\\s*(,\\s*\"\\w+\":\"|$))"))
-                    entry[f.Groups[1].Value] = f.Groups[2].Value;
+                foreach (Match f in Regex.Matches(m.Groups[1].Value, "\"(\\w+)\":\"((?:[^\"\\\\]|\\\\.)*)\"(?=\\s*(,\\s*\"\\w+\":\"|$))"))
+                    entry[f.Groups[1].Value] = Regex.Replace(f.Groups[2].Value, "\\\\(.)", "$1");
                 if (entry.ContainsKey("url"))
                     yield return entry;
             }

@@ -241,6 +241,14 @@ namespace LateReader.Tests
             list.ItemList.Get(0).PageTextStateLess = RILPageTextState.AVAILABLE;
             list.GetCounts(ref total, ref read, ref unread, ref downloaded);
             Assert.Equal(new[] { 4, 1, 3, 1 }, new[] { total, read, unread, downloaded });
+
+            RILReadingList archive = new RILReadingList { StatusFilter = RILItemStateEx.NOT_DEFINED };
+            Assert.Equal(0, archive.FilteredItemList.Count);
+            list.StatusFilter = RILItemStateEx.NOT_DEFINED;
+            Assert.Equal(4, list.FilteredItemList.Count);
+            list.MoveReadItemsTo(archive);
+            Assert.Equal(3, list.FilteredItemList.Count);
+            Assert.Equal("200", archive.FilteredItemList[0].UniqueID);
         }
 
         [Fact]
@@ -258,6 +266,12 @@ namespace LateReader.Tests
             RILItem read = Home.NewItem("2", "t", RILItemState.READ);
             db.ToggleReadMark(read);
             Assert.True(db.newList.Contains(read));
+
+            db.AddNewItem("http://x.org/", "added here");
+            RILItem added = db.newList.Get(1);
+            Assert.True(db.newList.Contains(added));
+            db.ToggleReadMark(added);
+            Assert.Equal(2, db.newList.Size());
             Assert.Throws<ArgumentException>(() => db.ToggleArchieveItemReadMark(new RILReadingList(), item));
         }
 
@@ -272,6 +286,9 @@ namespace LateReader.Tests
             RILItem ported = new RILItem { URL = "http://example.org:8091/a/b.html?x=1" };
             Assert.Equal("example.org", ported.GetSite());
             Assert.Equal("http://example.org:8091/favicon.ico", ported.GetFaviconURL());
+            ported.SetPageTextAvailable(true, true);
+            ported.SetPageTextAvailable(true, false);
+            Assert.False(ported.IsPageTextAvailable(true));
         }
 
         [Fact]

@@ -47,20 +47,20 @@ namespace LateReader.Tests
                     })
                     .On<EditItemForm>(f =>
                     {
-                        User32.Find<SensePanelTextboxItem>(f, "Title").Text = "A2";
+                        User32.Find<SensePanelTextboxItem>(f, "Title").Text = "A \"2\"";
                         User32.Find<SensePanelTextboxItem>(f, "Tags").Text = "t1";
                         f.Menu.MenuItems[0].PerformClick();
                     });
                 user.Play(app);
 
                 string service = home.List();
-                Assert.Contains("<title>A2</title><tags>t1</tags>", service);
+                Assert.Contains("<title>A &quot;2&quot;</title><tags>t1</tags>", service);
                 Assert.Contains("b</url><title>B</title><tags></tags><time_added>", service);
                 Assert.Contains("<state>1</state>", service);
 
                 RILItem a = Item(app.ReadingList, "a");
                 Assert.Equal(2, app.ReadingList.ItemList.Size());
-                Assert.Equal("A2", Item(app.ReadingList, "c").Title);
+                Assert.Equal("A \"2\"", Item(app.ReadingList, "c").Title);
                 Assert.NotNull(Item(app.LoadArchieveList(), "b"));
                 Assert.True(File.Exists(Path.Combine(Home.Downloads, "127.0.0.1.favicon.ico")));
                 Assert.True(File.Exists(Path.Combine(Home.Downloads, a.UniqueID + "_less.xml")));
@@ -191,6 +191,9 @@ namespace LateReader.Tests
                 db.DownloadsFolder = Home.Downloads;
                 db.readList.Add(Home.NewItem("1", "one", RILItemState.READ));
                 db.updateTitleList.Add(Home.NewItem("2", "two", RILItemState.UNREAD));
+                RILItemList sentNew, sentRead, sentTitles, sentTags;
+                db.GetChangesSinceLastSync(out sentNew, out sentRead, out sentTitles, out sentTags);
+                db.updateTagsList.Add(Home.NewItem("2", "two", RILItemState.UNREAD));
                 RILReadingList fresh = new RILReadingList { Since = "5" };
                 fresh.ItemList.Add(Home.NewItem("1", "one", RILItemState.READ));
                 fresh.ItemList.Add(Home.NewItem("2", "two", RILItemState.UNREAD));
@@ -198,6 +201,7 @@ namespace LateReader.Tests
 
                 LateReaderDB stored = LateReaderDB.LoadFromFolder(Home.Data);
                 Assert.Equal(0, stored.readList.Size() + stored.updateTitleList.Size());
+                Assert.Equal("2", stored.updateTagsList.Get(0).UniqueID);
                 Assert.Equal("2", stored.ReadingList.ItemList.Get(0).UniqueID);
                 Assert.Equal(1, stored.ReadingList.ItemList.Size());
                 stored.DownloadsFolder = Home.Downloads;
@@ -216,6 +220,9 @@ namespace LateReader.Tests
             Assert.Equal("{ \"0\":{\"url\":\"u0\" }, \"1\":{\"url\":\"u1\" } }", list.toReadJASONString());
             Assert.Equal(list.toNewJASONString(), list.toUpdateTitleJASONString());
             Assert.Equal("{ \"0\":{\"url\":\"u0\", \"tags\":\"g0\" }, \"1\":{\"url\":\"u1\", \"tags\":\"g1\" } }", list.toUpdateTagsJASONString());
+            RILItemList quoted = new RILItemList();
+            quoted.Add(new RILItem { URL = "u", Title = "say \"hi\" \\o/" });
+            Assert.Equal("{ \"0\":{\"url\":\"u\", \"title\":\"say \\\"hi\\\" \\\\o/\" } }", quoted.toNewJASONString());
         }
     }
 }
