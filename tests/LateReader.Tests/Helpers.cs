@@ -235,7 +235,13 @@ namespace LateReader.Tests
         public static void UntilSynced(LateReaderApp app)
         {
             Until(() => !app.IsSyncing);
-            DateTime end = DateTime.Now.AddMilliseconds(300);
+            Wait(300);
+        }
+
+        /// <summary>Pumps messages for this long.</summary>
+        public static void Wait(int millis)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(millis);
             Until(() => DateTime.Now > end);
         }
 

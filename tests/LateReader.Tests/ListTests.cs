@@ -218,6 +218,50 @@ namespace LateReader.Tests
             return User32.Menu(text, 2).Text;
         }
 
+        private class Heights : AbstractHListModel, HListItemRenderer
+        {
+            public readonly int[] Sizes = { 40, 40, 300, 40 };
+            public readonly System.Collections.Generic.List<int> Drawn = new System.Collections.Generic.List<int>();
+
+            public override int GetRowCount() { return Sizes.Length; }
+
+            public override object GetRowObject(int row) { return row; }
+
+            public void DrawItem(HList ownerList, System.Drawing.Graphics g, int row, object value, bool isSelected, int topLeftX, int topLeftY, int width, out int height)
+            {
+                Drawn.Add(row);
+                height = Sizes[row];
+            }
+
+            /// <summary>A selected row is 10 pixels taller.</summary>
+            public int CalculateItemHeight(HList ownerList, System.Drawing.Graphics g, int row, object value, bool isSelected, int width)
+            {
+                return Sizes[row] + (isSelected ? 10 : 0);
+            }
+        }
+
+        [Fact]
+        public void TheListKeepsItsRowHeightsInStepAndDrawsEveryRowInView()
+        {
+            Heights rows = new Heights();
+            HList list = new HList { Size = new System.Drawing.Size(200, 100), Model = rows, Renderer = rows };
+            list.DrawToBitmap(new System.Drawing.Bitmap(200, 100), list.ClientRectangle);
+            Assert.Equal(420, list.GetVirtualSize().Height);
+            User32.Mouse(list, "OnMouseDown", 10, 5);
+            list.DrawToBitmap(new System.Drawing.Bitmap(200, 100), list.ClientRectangle);
+            Assert.Equal(430, list.GetVirtualSize().Height);
+            rows.Sizes[1] = 50;
+            rows.Sizes[3] = 60;
+            rows.FireRowsChanged(1, 1);
+            rows.FireRowsChanged(3, 1);
+            list.DrawToBitmap(new System.Drawing.Bitmap(200, 100), list.ClientRectangle);
+            Assert.Equal(460, list.GetVirtualSize().Height);
+            list.Scroll(0, 250);
+            rows.Drawn.Clear();
+            list.DrawToBitmap(new System.Drawing.Bitmap(200, 100), list.ClientRectangle);
+            Assert.Contains(2, rows.Drawn);
+        }
+
         [Fact]
         public void TheFilteredViewFollowsStatusTextAndChangesToTheList()
         {

@@ -96,6 +96,9 @@ namespace LateReader.Tests
                 d.paragraphs.ConvertAll(p => Text(p)).ToArray());
             Assert.Equal(new[] { ParagraphType.HEADER, ParagraphType.NORMAL, ParagraphType.NORMAL, ParagraphType.PRE, ParagraphType.NORMAL, ParagraphType.NORMAL, ParagraphType.NORMAL },
                 d.paragraphs.ConvertAll(p => p.type).ToArray());
+            d.Parse("<h1>a<br>b</h1>x &amp;lt; y");
+            Assert.Equal(new[] { "a", "b", "x &lt; y" }, d.paragraphs.ConvertAll(p => Text(p)).ToArray());
+            Assert.Equal(ParagraphType.HEADER, d.paragraphs[1].type);
             d.Parse("<p>only</p>");
             Assert.Single(d.paragraphs);
         }
@@ -161,6 +164,16 @@ namespace LateReader.Tests
             User32.Mouse(text, "OnMouseUp", 5, 190);
             User32.Until(() => text.GetVisibleRectangle().Y != 0);
             Assert.Equal(200 - 2 * text.TopBottomMargin, text.GetVisibleRectangle().Y);
+            text.Scroller.Enabled = false;
+            User32.Mouse(text, "OnMouseDown", 5, 190);
+            User32.Mouse(text, "OnMouseUp", 5, 190);
+            User32.Wait(300);
+            Assert.Equal(200 - 2 * text.TopBottomMargin, text.GetVisibleRectangle().Y);
+
+            text.Scroller = new org.hs.ui.physics.KineticScroller();
+            Flick(text);
+            text.Scroller = new org.hs.ui.physics.SimplePageScroller();
+            User32.Wait(300);
 
             text.DocumentText = "";
             Draw(text);
@@ -185,6 +198,12 @@ namespace LateReader.Tests
             User32.Mouse(c, "OnMouseDown", 5, 5);
             User32.Until(() => seen.Count == 2);
             User32.Mouse(c, "OnMouseUp", 5, 5);
+            Flick(c);
+            Assert.Equal(new[] { "tap 5", "long", "flick down" }, seen.ToArray());
+        }
+
+        private static void Flick(Control c)
+        {
             User32.Mouse(c, "OnMouseDown", 5, 10);
             for (int y = 50; y <= 250; y += 100)
             {
@@ -192,7 +211,6 @@ namespace LateReader.Tests
                 User32.Mouse(c, "OnMouseMove", 5, y);
             }
             User32.Mouse(c, "OnMouseUp", 5, 250);
-            Assert.Equal(new[] { "tap 5", "long", "flick down" }, seen.ToArray());
         }
     }
 }

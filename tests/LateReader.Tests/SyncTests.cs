@@ -102,6 +102,19 @@ namespace LateReader.Tests
             }
         }
 
+        [Fact]
+        public void TheStatusBarPaintsItsWholeWidthAfterAResize()
+        {
+            org.hs.ui.SenseProgressbar bar = new org.hs.ui.SenseProgressbar { Size = new System.Drawing.Size(100, 20) };
+            bar.DrawToBitmap(new System.Drawing.Bitmap(100, 20), bar.ClientRectangle);
+            bar.Size = new System.Drawing.Size(200, 20);
+            using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(200, 20))
+            {
+                bar.DrawToBitmap(b, bar.ClientRectangle);
+                Assert.Equal(StedySoft.SenseSDK.DrawingCE.SenseColors.List_Background.ToArgb(), b.GetPixel(150, 10).ToArgb());
+            }
+        }
+
         private class Api : RILAPI
         {
             public Api() : base("k", "http://127.0.0.1:1/", "http://127.0.0.1:1/")

@@ -55,7 +55,6 @@ namespace org.hs.ui
 
 		    // A zero owner window handle is passed when the clipboard is opened.
 		    OpenClipboard(hWnd);
-		    memPtr = LocalAlloc(MemoryAllocFlags.ZeroInit, (text.Length + 1) * Marshal.SystemDefaultCharSize);
 		    memPtr = StringToPointer(text);
 		    // The clipboard must be emptied before new data is set, and both steps happen while it
 		    // is open.

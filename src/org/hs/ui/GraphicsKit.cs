@@ -172,7 +172,9 @@ namespace org.hs.ui {
                 if (lineX <= lineWidth) {
                     sb.Append(word).Append(" ");
                 } else {
-                    lines.Add(sb.ToString());
+                    // A first word wider than the line starts the line itself, with no empty line
+                    // before it.
+                    if (sb.Length > 0) lines.Add(sb.ToString());
                     // Once the cap is reached, the rest of the text is dropped without any
                     // ellipsis.
                     if (maxLines != -1 && lines.Count >= maxLines) {

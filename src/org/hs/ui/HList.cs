@@ -25,7 +25,7 @@ namespace org.hs.ui
 
 		/// <summary>
 		/// Only one pending change is held at a time; a second notification before the next Render
-		/// overwrites the first.
+		/// turns it into a full recompute, so neither change is lost.
 		/// </summary>
 		private enum ChangeType
 		{
@@ -129,9 +129,12 @@ namespace org.hs.ui
 		private void UpdateVirtualSize(Graphics g)
 		{
 			// A start row of -1 means there is no range to apply, except for a full rebuild, which
-			// does not use a range.
+			// does not use a range; the change is then done with.
 			if (changeType == ChangeType.NO_CHANGE || (changeStartRow == -1 && changeType != ChangeType.ALL_DATA_CHANGED))
+			{
+				changeType = ChangeType.NO_CHANGE;
 				return;
+			}
 
 			int renderWidth = virtualSize.Width;
 			switch (changeType)
@@ -245,7 +248,7 @@ namespace org.hs.ui
 					for (int row = 0; row < rowHeights.Count; row++)
 					{
 						// cull elements if offscreen
-						if (y < minDisplayY)
+						if (y + rowHeights[row] < minDisplayY)
 						{
 							y += rowHeights[row];
 							continue;
@@ -320,8 +323,8 @@ namespace org.hs.ui
 			{
 				changeType = ChangeType.MODIFIED;
 				// Both the previously selected row and the new one are recomputed, because heights
-				// depend on the selection.
-				changeStartRow = (oldRow < hilitRow) ? oldRow : hilitRow;
+				// depend on the selection; a -1 (no row) is left out of the range.
+				changeStartRow = (oldRow == -1 || (hilitRow != -1 && hilitRow < oldRow)) ? hilitRow : oldRow;
 				changeEndRow = (oldRow >= hilitRow) ? oldRow : hilitRow;
 
 				Invalidate();
@@ -380,7 +383,7 @@ namespace org.hs.ui
         {
     		lock (this)
     		{
-				changeType = ChangeType.INSERTED;
+				changeType = changeType == ChangeType.NO_CHANGE ? ChangeType.INSERTED : ChangeType.ALL_DATA_CHANGED;
     			changeStartRow = position;
     			// The range is inclusive: position 5 with count 3 covers rows 5 to 7.
     			changeEndRow = position + count - 1;
@@ -393,7 +396,7 @@ namespace org.hs.ui
         {
     		lock (this)
     		{
-				changeType = ChangeType.DELETED;
+				changeType = changeType == ChangeType.NO_CHANGE ? ChangeType.DELETED : ChangeType.ALL_DATA_CHANGED;
     			changeStartRow = position;
     			changeEndRow = position + count - 1;
     		}
@@ -405,7 +408,7 @@ namespace org.hs.ui
         {
     		lock (this)
     		{
-				changeType = ChangeType.MODIFIED;
+				changeType = changeType == ChangeType.NO_CHANGE ? ChangeType.MODIFIED : ChangeType.ALL_DATA_CHANGED;
     			changeStartRow = position;
     			changeEndRow = position + count - 1;
     		}

@@ -122,7 +122,12 @@ namespace org.hs.ui
                 offScreenImage.Height != Rect.Height)
             {
                 // The buffer is rebuilt only when the client size changes, and the visible width
-                // and height are recomputed along with it.
+                // and height are recomputed along with it. The old buffer is released.
+                if (offScreenImage != null)
+                {
+                    offScreenGraphics.Dispose();
+                    offScreenImage.Dispose();
+                }
                 offScreenImage = new Bitmap(Rect.Width, Rect.Height);
                 offScreenGraphics = Graphics.FromImage(offScreenImage);
                 visibleRectangle.Width = Rect.Width - (scrollBarW + 2*scrollBarMargin);

@@ -40,8 +40,14 @@ namespace org.hs.ui
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            if (offScreenImage == null)
+            // The buffer is made again whenever the control's size has changed since it was made.
+            if (offScreenImage == null || offScreenImage.Width != this.Bounds.Width || offScreenImage.Height != this.Bounds.Height)
             {
+                if (offScreenImage != null)
+                {
+                    offScreenGraphics.Dispose();
+                    offScreenImage.Dispose();
+                }
                 offScreenImage = new Bitmap(this.Bounds.Width, this.Bounds.Height);
                 offScreenGraphics = Graphics.FromImage(offScreenImage);
             }
@@ -123,7 +129,7 @@ namespace org.hs.ui
 
             //Draw the offscreen to the screen
             g2.DrawImage(offScreenImage, 0, 0);
-
+            borderPen.Dispose();
 
             base.OnPaint(e);
         }

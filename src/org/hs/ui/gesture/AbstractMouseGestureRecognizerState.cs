@@ -75,8 +75,18 @@ namespace org.hs.ui.gesture {
                 RelatedInTapRegionState.TapTime = Environment.TickCount;
                 recognizer.CurrentState = RelatedInTapRegionState;
             } else {
-                // A press farther away discards the pending sequence without firing any tap event.
+                // A press farther away ends the pending sequence: its tap fires, and the press
+                // starts a new one. The event is taken first, since the new press resets the
+                // shared in-region state.
+                TapEvent tap = RelatedInTapRegionState.CreateTapEvent();
+                bool isSingleTap = RelatedInTapRegionState.TapCount == 1;
                 recognizer.CurrentState = StateFactory.Instance.createInitialState();
+                recognizer.CurrentState.MouseDown(recognizer, x, y);
+                if (isSingleTap) {
+                    recognizer.FireSingleTapEvent(tap);
+                } else {
+                    recognizer.FireMultiTapEvent(tap);
+                }
             }
         }
     }

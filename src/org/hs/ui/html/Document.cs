@@ -17,7 +17,8 @@ namespace org.hs.ui.html
         /// <summary>
         /// Splits the HTML into paragraphs at block-level tags. An opening pre, br, p, div or h1 to
         /// h6 tag ends whatever text is pending. A closing tag that matches the last such opening
-        /// tag ends the text and gives it a type from that tag. Tag names are compared with exact
+        /// tag other than br ends the text and gives it a type from that tag; text left at the end
+        /// is added as it is. Tag names are compared with exact
         /// string equality.
         /// </summary>
         public void Parse(string text)
@@ -43,8 +44,8 @@ namespace org.hs.ui.html
 
             // This is the name of the most recent block-level opening tag. It stays set until the
             // next one is opened, so a closing tag only ends a paragraph when it matches this
-            // name. Because br is normally written without a closing tag, text after it waits for
-            // the next block tag.
+            // name. A br ends the text before it but is not such a tag, so text after it still
+            // belongs to the enclosing block.
             string parType = null;
 
             while (ch != null)
@@ -79,9 +80,10 @@ namespace org.hs.ui.html
                         // The buffer is cleared whether or not a paragraph was added, so leading
                         // whitespace is never carried into the next block.
                         sb.Remove(0, sb.Length);
-                        // The tag name is recorded even for br, which then becomes the tag a later
-                        // closing tag has to match.
-                        parType = ch.sTag;
+                        // The tag name is recorded for every block tag but br, which has no
+                        // closing tag of its own.
+                        if (!ch.sTag.Equals("br"))
+                            parType = ch.sTag;
                     }
                 }
                 else if (ch.oType == HTMLchunkType.CloseTag)
@@ -109,18 +111,20 @@ namespace org.hs.ui.html
                 {
                     if (sb == null)
                         sb = new StringBuilder();
-                    // Each text chunk is decoded here, and the joined text is decoded again when
-                    // the paragraph is ended. An escaped entity is therefore decoded twice:
-                    // "&amp;lt;" becomes "&lt;" here and "<" at the flush.
-                    string decodedText = Document.DecodeHTMLEntities(ch.oHTML);
-                    sb.Append(decodedText);
+                    // The text is kept encoded here and decoded once when the paragraph is ended,
+                    // so "&amp;lt;" becomes "&lt;".
+                    sb.Append(ch.oHTML);
                 }
 
-                // Any text still in the buffer when ParseNext returns null is not added to
-                // paragraphs.
                 ch = parser.ParseNext();
             }
 
+            // Text still in the buffer at the end, outside any closed block, is a paragraph too.
+            string restText = Document.DecodeHTMLEntities(sb.ToString().Trim());
+            if (restText.Length != 0)
+            {
+                paragraphs.Add(new Paragraph(restText));
+            }
 
         }
 
@@ -247,10 +251,10 @@ namespace org.hs.ui.html
                 // further down gives U+00AD. The two forms therefore decode differently.
                 if (entity.ToString().CompareTo("#173") == 0)
                     return ("");
-                // The numeric no-break space gives an empty string, not a space, so it joins the
-                // words on either side. "nbsp" below behaves the same way.
+                // The numeric no-break space gives a space, so the words on either side stay
+                // apart. "nbsp" below behaves the same way.
                 if (entity.ToString().CompareTo("#160") == 0)
-                    return ("");
+                    return (" ");
                 if (entity.ToString().CompareTo("#161") == 0)
                     return ("¡");
                 if (entity.ToString().CompareTo("#162") == 0)
@@ -325,9 +329,9 @@ namespace org.hs.ui.html
                     return ("×");
                 if (entity.ToString().CompareTo("#247") == 0)
                     return ("÷");
-                // Like "#160", this gives an empty string, so "a&nbsp;b" decodes to "ab".
+                // Like "#160", this gives a space, so "a&nbsp;b" decodes to "a b".
                 if (entity.ToString().CompareTo("nbsp") == 0)
-                    return ("");
+                    return (" ");
                 if (entity.ToString().CompareTo("iexcl") == 0)
                     return ("¡");
                 if (entity.ToString().CompareTo("cent") == 0)

@@ -73,6 +73,8 @@ namespace org.hs.ui.physics
         override public void Finish()
         {
             this.enabled = false;
+            // A glide still running would tick on without its scrollable.
+            scrollTimer.Enabled = false;
             gestureRecognizer.Pan -= new MouseGestureRecognizer.OnPanDelegate(gestureRecognizer_Pan);
             gestureRecognizer.Flick -= new MouseGestureRecognizer.OnFlickDelegate(gestureRecognizer_Flick);
             gestureRecognizer.MouseDown -= new MouseEventHandler(gestureRecognizer_MouseDown);

@@ -27,6 +27,7 @@ namespace org.hs.ui.physics
 
         override public void Init(Scrollable scrollable, MouseGestureRecognizer gestureRecognizer)
         {
+            this.enabled = true;
             this.scrollable = scrollable;
             this.gestureRecognizer = gestureRecognizer;
             gestureRecognizer.SingleTap += new MouseGestureRecognizer.OnTapDelegate(gestureRecognizer_SingleTap);
@@ -45,6 +46,7 @@ namespace org.hs.ui.physics
 
         private void gestureRecognizer_SingleTap(TapEvent e)
         {
+            if (!enabled) return;
             if (e.Y < scrollable.GetVisibleRectangle().Height / 3) GotoPrevPage();
             else if (e.Y > 2*scrollable.GetVisibleRectangle().Height / 3) GotoNextPage();
         }
