@@ -279,16 +279,16 @@ namespace LateReader
         public RILResponse SendChangesToList(RILItemList newList, RILItemList read,
             RILItemList updateTitle, RILItemList updateTags)
         {
-            String newJASONString = newList == null ? null : newList.toNewJASONString();
-            String readJASONString = read == null ? null : read.toReadJASONString();
-            String updateTitleJASONString = updateTitle == null ? null : updateTitle.toUpdateTitleJASONString();
-            String updateTagsJASONString = updateTags == null ? null : updateTags.toUpdateTagsJASONString();
+            String newJSONString = newList == null ? null : newList.toNewJSONString();
+            String readJSONString = read == null ? null : read.toReadJSONString();
+            String updateTitleJSONString = updateTitle == null ? null : updateTitle.toUpdateTitleJSONString();
+            String updateTagsJSONString = updateTags == null ? null : updateTags.toUpdateTagsJSONString();
 
             return MakeGenericAPICall("send", null,
-                    "new", newJASONString,
-                    "read", readJASONString,
-                    "update_title", updateTitleJASONString,
-                    "update_tags", updateTagsJASONString
+                    "new", newJSONString,
+                    "read", readJSONString,
+                    "update_title", updateTitleJSONString,
+                    "update_tags", updateTagsJSONString
                 );
         }
 

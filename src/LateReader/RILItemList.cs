@@ -90,34 +90,34 @@ namespace LateReader
 		/// <summary>
 		/// Serialize this list for uploading new entries.
 		/// </summary>
-        public string toNewJASONString() {
-			return toJASONString(true, false);
+        public string toNewJSONString() {
+			return toJSONString(true, false);
 		}
 
 		/// <summary>Serialize this list for uploading read marks.</summary>
-        public string toReadJASONString() {
-			return toJASONString(false, false);
+        public string toReadJSONString() {
+			return toJSONString(false, false);
 		}
 
 		/// <summary>
 		/// Serialize this list for uploading entries
         /// that have their titles modified.
 		/// </summary>
-        public string toUpdateTitleJASONString() {
-			// Uses the same flags as toNewJASONString, so its output is the url and title only.
-			return toJASONString(true, false);
+        public string toUpdateTitleJSONString() {
+			// Uses the same flags as toNewJSONString, so its output is the url and title only.
+			return toJSONString(true, false);
 		}
 
 		/// <summary>
 		/// Serialize this list for uploading entries
         /// that have their tags modified.
 		/// </summary>
-        public string toUpdateTagsJASONString() {
-			return toJASONString(false, true);
+        public string toUpdateTagsJSONString() {
+			return toJSONString(false, true);
 		}
 
 		/** +++ private method +++ */
-		private string toJASONString(bool isTitleIncluded, bool isTagsIncluded) {
+		private string toJSONString(bool isTitleIncluded, bool isTagsIncluded) {
 			// Output is keyed by position, for example { "0":{"url":"a", "title":"b" } }; quotes
 			// and backslashes in the values are escaped.
 			string json = "{ ";

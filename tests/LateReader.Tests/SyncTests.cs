@@ -229,13 +229,13 @@ namespace LateReader.Tests
             RILItemList list = new RILItemList();
             list.Add(new RILItem { URL = "u0", Title = "t0", Tags = "g0" });
             list.Add(new RILItem { URL = "u1", Title = "t1", Tags = "g1" });
-            Assert.Equal("{ \"0\":{\"url\":\"u0\", \"title\":\"t0\" }, \"1\":{\"url\":\"u1\", \"title\":\"t1\" } }", list.toNewJASONString());
-            Assert.Equal("{ \"0\":{\"url\":\"u0\" }, \"1\":{\"url\":\"u1\" } }", list.toReadJASONString());
-            Assert.Equal(list.toNewJASONString(), list.toUpdateTitleJASONString());
-            Assert.Equal("{ \"0\":{\"url\":\"u0\", \"tags\":\"g0\" }, \"1\":{\"url\":\"u1\", \"tags\":\"g1\" } }", list.toUpdateTagsJASONString());
+            Assert.Equal("{ \"0\":{\"url\":\"u0\", \"title\":\"t0\" }, \"1\":{\"url\":\"u1\", \"title\":\"t1\" } }", list.toNewJSONString());
+            Assert.Equal("{ \"0\":{\"url\":\"u0\" }, \"1\":{\"url\":\"u1\" } }", list.toReadJSONString());
+            Assert.Equal(list.toNewJSONString(), list.toUpdateTitleJSONString());
+            Assert.Equal("{ \"0\":{\"url\":\"u0\", \"tags\":\"g0\" }, \"1\":{\"url\":\"u1\", \"tags\":\"g1\" } }", list.toUpdateTagsJSONString());
             RILItemList quoted = new RILItemList();
             quoted.Add(new RILItem { URL = "u", Title = "say \"hi\" \\o/" });
-            Assert.Equal("{ \"0\":{\"url\":\"u\", \"title\":\"say \\\"hi\\\" \\\\o/\" } }", quoted.toNewJASONString());
+            Assert.Equal("{ \"0\":{\"url\":\"u\", \"title\":\"say \\\"hi\\\" \\\\o/\" } }", quoted.toNewJSONString());
         }
     }
 }
