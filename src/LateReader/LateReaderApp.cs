@@ -310,7 +310,7 @@ namespace LateReader
 			
 			SetSyncProgress(0);
 			SetSyncStatusText("Getting changes since last sync...");
-			db.GetChangesSinceLastSync(out addedItemList, out updatedTitleList, out updatedTagsList, out markedAsReadList);
+			db.GetChangesSinceLastSync(out addedItemList, out markedAsReadList, out updatedTitleList, out updatedTagsList);
 			SetSyncProgress(1/100f);
 			
 			if(syncStopRequested) return;
@@ -340,7 +340,7 @@ namespace LateReader
 			   (markedAsReadList!=null && markedAsReadList.Size()>0))
 			{
 				SetSyncStatusText("Uploading local changes...");
-				response = api.SendChangesToList(addedItemList, updatedTitleList, updatedTagsList, markedAsReadList);
+				response = api.SendChangesToList(addedItemList, markedAsReadList, updatedTitleList, updatedTagsList);
 				if(!response.IsSuccessfull())
 				{
 					syncErrorStatus = response.StatusMessage;
