@@ -27,7 +27,7 @@ namespace LateReader
 		private SensePanelOnOffItem onoffDownloadAll;
 		private SensePanelOnOffItem onoffDownloadAllArchieve;
 		private SensePanelOnOffItem onoffEnableAutoSync;
-		private SensePanelOnOffItem onoffDownloadOnlyListDuringAutoSync;
+		private SensePanelOnOffItem onoffAutoSyncDownloadsItems;
 		private SensePanelComboItem cmbAutoSyncPeriod;
 		private SensePanelTextboxItem txtEmailGreetingMessage;
 		private SensePanelTextboxItem txtFacebookUsername;
@@ -210,11 +210,11 @@ namespace LateReader
 			// auto sync.
 			onoffEnableAutoSync.Enabled = false;
 
-			onoffDownloadOnlyListDuringAutoSync = new SensePanelOnOffItem();
+			onoffAutoSyncDownloadsItems = new SensePanelOnOffItem();
 
-			onoffDownloadOnlyListDuringAutoSync.PrimaryText = "Auto sync downloads items";
-			onoffDownloadOnlyListDuringAutoSync.Name = "Auto sync downloads items";
-			parent.Children.Add(onoffDownloadOnlyListDuringAutoSync);
+			onoffAutoSyncDownloadsItems.PrimaryText = "Auto sync downloads items";
+			onoffAutoSyncDownloadsItems.Name = "Auto sync downloads items";
+			parent.Children.Add(onoffAutoSyncDownloadsItems);
 			
 
 			// Each entry's value is the period in minutes, which GetSettingsFromGUI stores as
@@ -242,7 +242,7 @@ namespace LateReader
 		{
 			bool isEnable = Status == ItemStatus.On;
 			cmbAutoSyncPeriod.Enabled = isEnable;
-			onoffDownloadOnlyListDuringAutoSync.Enabled = isEnable;
+			onoffAutoSyncDownloadsItems.Enabled = isEnable;
 			
 		}
 
@@ -366,10 +366,10 @@ namespace LateReader
 
 			this.onoffEnableAutoSync.Status =  settings.IsEnableAutoSync?StedySoft.SenseSDK.ItemStatus.On:StedySoft.SenseSDK.ItemStatus.Off;
 			// The switch reads "Auto sync downloads items", so IsAutoSyncDownloadsItems true shows On.
-			this.onoffDownloadOnlyListDuringAutoSync.Status =  settings.IsAutoSyncDownloadsItems?StedySoft.SenseSDK.ItemStatus.On:StedySoft.SenseSDK.ItemStatus.Off;
+			this.onoffAutoSyncDownloadsItems.Status =  settings.IsAutoSyncDownloadsItems?StedySoft.SenseSDK.ItemStatus.On:StedySoft.SenseSDK.ItemStatus.Off;
 			// Auto-sync sub-options follow the enable switch here as well as in its change
 			// handler, since setting Status from code may not raise that handler.
-			this.onoffDownloadOnlyListDuringAutoSync.Enabled =  settings.IsEnableAutoSync;
+			this.onoffAutoSyncDownloadsItems.Enabled =  settings.IsEnableAutoSync;
 			this.cmbAutoSyncPeriod.SelectedValue= settings.AutoSyncPeriodMinutes;
 			this.cmbAutoSyncPeriod.Enabled=  settings.IsEnableAutoSync;
 
@@ -410,7 +410,7 @@ namespace LateReader
 			result.IsEnableAutoSync =  this.onoffEnableAutoSync.Status == StedySoft.SenseSDK.ItemStatus.On;
 			// Reads back as SetGUIFromSettings shows it, so On stores IsAutoSyncDownloadsItems as
 			// true.
-			result.IsAutoSyncDownloadsItems =  this.onoffDownloadOnlyListDuringAutoSync.Status == StedySoft.SenseSDK.ItemStatus.On;
+			result.IsAutoSyncDownloadsItems =  this.onoffAutoSyncDownloadsItems.Status == StedySoft.SenseSDK.ItemStatus.On;
 			// Needs a selected period whose value is an int in minutes, for example "3 hours"
 			// gives 180.
 			result.AutoSyncPeriodMinutes= (int)this.cmbAutoSyncPeriod.SelectedValue;
