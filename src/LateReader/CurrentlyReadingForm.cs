@@ -11,10 +11,10 @@ namespace LateReader {
     /// </summary>
     public class CurrentlyReadingForm : Form {
         private System.ComponentModel.IContainer components = null;
-        private System.Windows.Forms.MainMenu mainMenu1;
+        private System.Windows.Forms.MainMenu mnuMain;
         private org.hs.ui.html.SimpleHTMLControl htmlDisplay;
         private System.Windows.Forms.ContextMenu contextMenu;
-        private System.Windows.Forms.MenuItem menuItem2;
+        private System.Windows.Forms.MenuItem mnuFontSize;
         private System.Windows.Forms.MenuItem mnuFontTiny;
         private System.Windows.Forms.MenuItem mnuFontSmall;
         private System.Windows.Forms.MenuItem mnuFontNormal;
@@ -22,14 +22,14 @@ namespace LateReader {
         private System.Windows.Forms.MenuItem mnuFontHuge;
         private System.Windows.Forms.MenuItem mnuShowMoreLess;
         private System.Windows.Forms.MenuItem mnuShowFullInExternalBrowser;
-        private System.Windows.Forms.MenuItem menuItem3;
+        private System.Windows.Forms.MenuItem mnuShareVia;
         private System.Windows.Forms.MenuItem mnuShareViaEmail;
         private System.Windows.Forms.MenuItem mnuShareViaFacebook;
         private System.Windows.Forms.MenuItem mnuShareViaTwitter;
         private System.Windows.Forms.MenuItem mnuUpdatePageText;
         private System.Windows.Forms.MenuItem mnuEdit;
         private System.Windows.Forms.MenuItem mnuUseDayNigthColors;
-        private System.Windows.Forms.MenuItem menuItem4;
+        private System.Windows.Forms.MenuItem mnuSeparator;
         private System.Windows.Forms.MenuItem mnuBack;
         private System.Windows.Forms.MenuItem mnuScrollTop;
 
@@ -71,7 +71,7 @@ namespace LateReader {
             this.contextMenu = new System.Windows.Forms.ContextMenu();
             this.htmlDisplay = new org.hs.ui.html.SimpleHTMLControl();
             this.mnuUseDayNigthColors = new System.Windows.Forms.MenuItem();
-            this.menuItem2 = new System.Windows.Forms.MenuItem();
+            this.mnuFontSize = new System.Windows.Forms.MenuItem();
             this.mnuFontTiny = new System.Windows.Forms.MenuItem();
             this.mnuFontSmall = new System.Windows.Forms.MenuItem();
             this.mnuFontNormal = new System.Windows.Forms.MenuItem();
@@ -79,13 +79,13 @@ namespace LateReader {
             this.mnuFontHuge = new System.Windows.Forms.MenuItem();
             this.mnuShowMoreLess = new System.Windows.Forms.MenuItem();
             this.mnuShowFullInExternalBrowser = new System.Windows.Forms.MenuItem();
-            this.menuItem3 = new System.Windows.Forms.MenuItem();
+            this.mnuShareVia = new System.Windows.Forms.MenuItem();
             this.mnuShareViaEmail = new System.Windows.Forms.MenuItem();
             this.mnuShareViaFacebook = new System.Windows.Forms.MenuItem();
             this.mnuShareViaTwitter = new System.Windows.Forms.MenuItem();
             this.mnuUpdatePageText = new System.Windows.Forms.MenuItem();
             this.mnuEdit = new System.Windows.Forms.MenuItem();
-            this.menuItem4 = new System.Windows.Forms.MenuItem();
+            this.mnuSeparator = new System.Windows.Forms.MenuItem();
             this.mnuBack = new System.Windows.Forms.MenuItem();
             this.mnuScrollTop = new System.Windows.Forms.MenuItem();
             this.SuspendLayout();
@@ -93,13 +93,13 @@ namespace LateReader {
             // contextMenu
             // 
             this.contextMenu.MenuItems.Add(this.mnuUseDayNigthColors);
-            this.contextMenu.MenuItems.Add(this.menuItem2);
+            this.contextMenu.MenuItems.Add(this.mnuFontSize);
             this.contextMenu.MenuItems.Add(this.mnuShowMoreLess);
             this.contextMenu.MenuItems.Add(this.mnuShowFullInExternalBrowser);
-            this.contextMenu.MenuItems.Add(this.menuItem3);
+            this.contextMenu.MenuItems.Add(this.mnuShareVia);
             this.contextMenu.MenuItems.Add(this.mnuUpdatePageText);
             this.contextMenu.MenuItems.Add(this.mnuEdit);
-            this.contextMenu.MenuItems.Add(this.menuItem4);
+            this.contextMenu.MenuItems.Add(this.mnuSeparator);
             this.contextMenu.MenuItems.Add(this.mnuBack);
             this.contextMenu.MenuItems.Add(this.mnuScrollTop);
             this.contextMenu.Popup += new System.EventHandler(this.contextMenu_Popup);
@@ -120,14 +120,14 @@ namespace LateReader {
             this.mnuUseDayNigthColors.Text = "Use day colors";
             this.mnuUseDayNigthColors.Click += new System.EventHandler(this.mnuUseDayNigthColors_Click);
             // 
-            // menuItem2
+            // mnuFontSize
             // 
-            this.menuItem2.MenuItems.Add(this.mnuFontTiny);
-            this.menuItem2.MenuItems.Add(this.mnuFontSmall);
-            this.menuItem2.MenuItems.Add(this.mnuFontNormal);
-            this.menuItem2.MenuItems.Add(this.mnuFontLarge);
-            this.menuItem2.MenuItems.Add(this.mnuFontHuge);
-            this.menuItem2.Text = "Font size";
+            this.mnuFontSize.MenuItems.Add(this.mnuFontTiny);
+            this.mnuFontSize.MenuItems.Add(this.mnuFontSmall);
+            this.mnuFontSize.MenuItems.Add(this.mnuFontNormal);
+            this.mnuFontSize.MenuItems.Add(this.mnuFontLarge);
+            this.mnuFontSize.MenuItems.Add(this.mnuFontHuge);
+            this.mnuFontSize.Text = "Font size";
             // 
             // mnuFontTiny
             // 
@@ -165,12 +165,12 @@ namespace LateReader {
             this.mnuShowFullInExternalBrowser.Text = "Show Full in browser";
             this.mnuShowFullInExternalBrowser.Click += new System.EventHandler(this.mnuShowFullInExternalBrowser_Click);
             // 
-            // menuItem3
+            // mnuShareVia
             // 
-            this.menuItem3.MenuItems.Add(this.mnuShareViaEmail);
-            this.menuItem3.MenuItems.Add(this.mnuShareViaFacebook);
-            this.menuItem3.MenuItems.Add(this.mnuShareViaTwitter);
-            this.menuItem3.Text = "Share via";
+            this.mnuShareVia.MenuItems.Add(this.mnuShareViaEmail);
+            this.mnuShareVia.MenuItems.Add(this.mnuShareViaFacebook);
+            this.mnuShareVia.MenuItems.Add(this.mnuShareViaTwitter);
+            this.mnuShareVia.Text = "Share via";
             // 
             // mnuShareViaEmail
             // 
@@ -197,9 +197,9 @@ namespace LateReader {
             this.mnuEdit.Text = "Edit";
             this.mnuEdit.Click += new System.EventHandler(this.mnuEdit_Click);
             // 
-            // menuItem4
+            // mnuSeparator
             // 
-            this.menuItem4.Text = "-";
+            this.mnuSeparator.Text = "-";
             // 
             // mnuBack
             // 

@@ -11,9 +11,9 @@ namespace LateReader
 	/// </summary>
 	public class EditItemForm : Form
 	{
-		private MainMenu mainMenu1;
+		private MainMenu mnuMain;
 		private SenseListControl senseListCtrl;
-		private SenseHeaderControl panel2;
+		private SenseHeaderControl header;
 		private MenuItem mnuOK;
 		private MenuItem mnuCancel;
 		private System.ComponentModel.IContainer components;
@@ -32,18 +32,18 @@ namespace LateReader
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			this.mainMenu1 = new System.Windows.Forms.MainMenu();
+			this.mnuMain = new System.Windows.Forms.MainMenu();
 			this.mnuOK = new System.Windows.Forms.MenuItem();
 			this.mnuCancel = new System.Windows.Forms.MenuItem();
 			this.senseListCtrl = new StedySoft.SenseSDK.SenseListControl();
-			this.panel2 = new StedySoft.SenseSDK.SenseHeaderControl();
+			this.header = new StedySoft.SenseSDK.SenseHeaderControl();
 			this.sip = new Microsoft.WindowsCE.Forms.InputPanel(this.components);
 			this.SuspendLayout();
 			// 
-			// mainMenu1
+			// mnuMain
 			// 
-			this.mainMenu1.MenuItems.Add(this.mnuOK);
-			this.mainMenu1.MenuItems.Add(this.mnuCancel);
+			this.mnuMain.MenuItems.Add(this.mnuOK);
+			this.mnuMain.MenuItems.Add(this.mnuCancel);
 			// 
 			// mnuOK
 			// 
@@ -72,14 +72,14 @@ namespace LateReader
 			this.senseListCtrl.TopIndex = 0;
 			this.senseListCtrl.Velocity = 0.65F;
 			// 
-			// panel2
+			// header
 			// 
-			this.panel2.BackColor = System.Drawing.SystemColors.HotTrack;
-			this.panel2.Dock = System.Windows.Forms.DockStyle.Top;
-			this.panel2.Location = new System.Drawing.Point(0, 0);
-			this.panel2.Name = "panel2";
-			this.panel2.Size = new System.Drawing.Size(240, 26);
-			this.panel2.TabIndex = 0;
+			this.header.BackColor = System.Drawing.SystemColors.HotTrack;
+			this.header.Dock = System.Windows.Forms.DockStyle.Top;
+			this.header.Location = new System.Drawing.Point(0, 0);
+			this.header.Name = "header";
+			this.header.Size = new System.Drawing.Size(240, 26);
+			this.header.TabIndex = 0;
 			// 
 			// EditItemForm
 			// 
@@ -87,9 +87,9 @@ namespace LateReader
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 			this.AutoScroll = true;
 			this.ClientSize = new System.Drawing.Size(240, 268);
-			this.Controls.Add(this.panel2);
+			this.Controls.Add(this.header);
 			this.Controls.Add(this.senseListCtrl);
-			this.Menu = this.mainMenu1;
+			this.Menu = this.mnuMain;
 			this.Name = "EditItemForm";
 			this.Text = "Edit Item";
 			this.Load += new System.EventHandler(this.EditItemForm_Load);
@@ -135,7 +135,7 @@ namespace LateReader
 		private void EditItemForm_Load(object sender, EventArgs e)
 		{
 			this.senseListCtrl.BeginUpdate();
-			panel2.Text = "Edit Item";
+			header.Text = "Edit Item";
 			if (senseListCtrl.Count>0)
 			{
 				senseListCtrl.ScrollIntoView(senseListCtrl[0]);

@@ -20,15 +20,15 @@ namespace LateReader
 		private System.ComponentModel.IContainer components;
 
 		private System.Windows.Forms.MainMenu mnuMain;
-		private System.Windows.Forms.Label label1;
-		private System.Windows.Forms.Label label2;
-		private System.Windows.Forms.Panel panel1;
+		private System.Windows.Forms.Label lblSubtitle;
+		private System.Windows.Forms.Label lblTitle;
+		private System.Windows.Forms.Panel pnlButtons;
 		private System.Windows.Forms.Button btnHelp;
 		private System.Windows.Forms.Button btnSettings;
 		private System.Windows.Forms.Button btnAdd;
-		private System.Windows.Forms.Panel panel2;
+		private System.Windows.Forms.Panel pnlHeader;
 		private StedySoft.SenseSDK.SenseListControl senseListCtrl;
-		private System.Windows.Forms.PictureBox pictureBox1;
+		private System.Windows.Forms.PictureBox picHeader;
 		private System.Windows.Forms.Button btnExit;
 
 		/// <summary>
@@ -67,48 +67,48 @@ namespace LateReader
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LateReaderMainForm));
-			this.label1 = new System.Windows.Forms.Label();
-			this.label2 = new System.Windows.Forms.Label();
-			this.panel1 = new System.Windows.Forms.Panel();
+			this.lblSubtitle = new System.Windows.Forms.Label();
+			this.lblTitle = new System.Windows.Forms.Label();
+			this.pnlButtons = new System.Windows.Forms.Panel();
 			this.btnExit = new System.Windows.Forms.Button();
 			this.btnHelp = new System.Windows.Forms.Button();
 			this.btnSettings = new System.Windows.Forms.Button();
 			this.btnAdd = new System.Windows.Forms.Button();
-			this.panel2 = new System.Windows.Forms.Panel();
-			this.pictureBox1 = new System.Windows.Forms.PictureBox();
+			this.pnlHeader = new System.Windows.Forms.Panel();
+			this.picHeader = new System.Windows.Forms.PictureBox();
 			this.senseListCtrl = new StedySoft.SenseSDK.SenseListControl();
-			this.panel1.SuspendLayout();
-			this.panel2.SuspendLayout();
+			this.pnlButtons.SuspendLayout();
+			this.pnlHeader.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// label1
+			// lblSubtitle
 			// 
-			this.label1.ForeColor = System.Drawing.Color.LightSalmon;
-			this.label1.Location = new System.Drawing.Point(40, 50);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(133, 18);
-			this.label1.Text = "Read It Later for WM";
+			this.lblSubtitle.ForeColor = System.Drawing.Color.LightSalmon;
+			this.lblSubtitle.Location = new System.Drawing.Point(40, 50);
+			this.lblSubtitle.Name = "lblSubtitle";
+			this.lblSubtitle.Size = new System.Drawing.Size(133, 18);
+			this.lblSubtitle.Text = "Read It Later for WM";
 			// 
-			// label2
+			// lblTitle
 			// 
-			this.label2.Font = new System.Drawing.Font("Tahoma", 26F, System.Drawing.FontStyle.Regular);
-			this.label2.ForeColor = System.Drawing.Color.FromArgb(((System.Int32)(((System.Byte)(224)))), ((System.Int32)(((System.Byte)(224)))), ((System.Int32)(((System.Byte)(224)))));
-			this.label2.Location = new System.Drawing.Point(8, 5);
-			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(217, 46);
-			this.label2.Text = "Late Reader";
+			this.lblTitle.Font = new System.Drawing.Font("Tahoma", 26F, System.Drawing.FontStyle.Regular);
+			this.lblTitle.ForeColor = System.Drawing.Color.FromArgb(((System.Int32)(((System.Byte)(224)))), ((System.Int32)(((System.Byte)(224)))), ((System.Int32)(((System.Byte)(224)))));
+			this.lblTitle.Location = new System.Drawing.Point(8, 5);
+			this.lblTitle.Name = "lblTitle";
+			this.lblTitle.Size = new System.Drawing.Size(217, 46);
+			this.lblTitle.Text = "Late Reader";
 			// 
-			// panel1
+			// pnlButtons
 			// 
-			this.panel1.BackColor = System.Drawing.Color.DimGray;
-			this.panel1.Controls.Add(this.btnExit);
-			this.panel1.Controls.Add(this.btnHelp);
-			this.panel1.Controls.Add(this.btnSettings);
-			this.panel1.Controls.Add(this.btnAdd);
-			this.panel1.Dock = System.Windows.Forms.DockStyle.Bottom;
-			this.panel1.Location = new System.Drawing.Point(0, 263);
-			this.panel1.Name = "panel1";
-			this.panel1.Size = new System.Drawing.Size(240, 57);
+			this.pnlButtons.BackColor = System.Drawing.Color.DimGray;
+			this.pnlButtons.Controls.Add(this.btnExit);
+			this.pnlButtons.Controls.Add(this.btnHelp);
+			this.pnlButtons.Controls.Add(this.btnSettings);
+			this.pnlButtons.Controls.Add(this.btnAdd);
+			this.pnlButtons.Dock = System.Windows.Forms.DockStyle.Bottom;
+			this.pnlButtons.Location = new System.Drawing.Point(0, 263);
+			this.pnlButtons.Name = "pnlButtons";
+			this.pnlButtons.Size = new System.Drawing.Size(240, 57);
 			// 
 			// btnExit
 			// 
@@ -170,25 +170,25 @@ namespace LateReader
 			this.btnAdd.Text = "Add";
 			this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
 			// 
-			// panel2
+			// pnlHeader
 			// 
-			this.panel2.BackColor = System.Drawing.Color.FromArgb(((System.Int32)(((System.Byte)(64)))), ((System.Int32)(((System.Byte)(64)))), ((System.Int32)(((System.Byte)(64)))));
-			this.panel2.Controls.Add(this.pictureBox1);
-			this.panel2.Controls.Add(this.label1);
-			this.panel2.Controls.Add(this.label2);
-			this.panel2.Dock = System.Windows.Forms.DockStyle.Top;
-			this.panel2.Location = new System.Drawing.Point(0, 0);
-			this.panel2.Name = "panel2";
-			this.panel2.Size = new System.Drawing.Size(240, 78);
+			this.pnlHeader.BackColor = System.Drawing.Color.FromArgb(((System.Int32)(((System.Byte)(64)))), ((System.Int32)(((System.Byte)(64)))), ((System.Int32)(((System.Byte)(64)))));
+			this.pnlHeader.Controls.Add(this.picHeader);
+			this.pnlHeader.Controls.Add(this.lblSubtitle);
+			this.pnlHeader.Controls.Add(this.lblTitle);
+			this.pnlHeader.Dock = System.Windows.Forms.DockStyle.Top;
+			this.pnlHeader.Location = new System.Drawing.Point(0, 0);
+			this.pnlHeader.Name = "pnlHeader";
+			this.pnlHeader.Size = new System.Drawing.Size(240, 78);
 			// 
-			// pictureBox1
+			// picHeader
 			// 
-			this.pictureBox1.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.pictureBox1.Image = lateReader.LoadImageResource("header.jpg");
-			this.pictureBox1.Location = new System.Drawing.Point(0, 0);
-			this.pictureBox1.Name = "pictureBox1";
-			this.pictureBox1.Size = new System.Drawing.Size(240, 78);
-			this.pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+			this.picHeader.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.picHeader.Image = lateReader.LoadImageResource("header.jpg");
+			this.picHeader.Location = new System.Drawing.Point(0, 0);
+			this.picHeader.Name = "picHeader";
+			this.picHeader.Size = new System.Drawing.Size(240, 78);
+			this.picHeader.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
 			// 
 			// senseListCtrl
 			// 
@@ -213,8 +213,8 @@ namespace LateReader
 			this.AutoScroll = true;
 			this.ClientSize = new System.Drawing.Size(240, 320);
 			this.Controls.Add(this.senseListCtrl);
-			this.Controls.Add(this.panel2);
-			this.Controls.Add(this.panel1);
+			this.Controls.Add(this.pnlHeader);
+			this.Controls.Add(this.pnlButtons);
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Location = new System.Drawing.Point(0, 0);
 			this.Name = "LateReaderMainForm";
@@ -222,8 +222,8 @@ namespace LateReader
 			this.WindowState = System.Windows.Forms.FormWindowState.Normal;
 			this.Load += new System.EventHandler(this.LateReaderMainForm_Load);
 			this.Activated += new System.EventHandler(this.LateReaderMainForm_Activated);
-			this.panel1.ResumeLayout(false);
-			this.panel2.ResumeLayout(false);
+			this.pnlButtons.ResumeLayout(false);
+			this.pnlHeader.ResumeLayout(false);
 			this.ResumeLayout(false);
 
 		}

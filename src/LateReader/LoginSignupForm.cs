@@ -15,7 +15,7 @@ namespace LateReader
         #region Fields
 
         private System.ComponentModel.IContainer components;
-        private System.Windows.Forms.MainMenu mainMenu1;
+        private System.Windows.Forms.MainMenu mnuMain;
 
         private System.Windows.Forms.Label lblUsername;
         private System.Windows.Forms.Label lblPass1;
@@ -25,7 +25,7 @@ namespace LateReader
         private StedySoft.SenseSDK.SenseTextboxControl txtPass2;
 
         private System.Windows.Forms.Label lblPass2;
-        private System.Windows.Forms.MenuItem menuItem1;
+        private System.Windows.Forms.MenuItem mnuCancel;
         private System.Windows.Forms.MenuItem mnuLoginSignup;
         private StedySoft.SenseSDK.SenseCheckboxControl chkSignup;
         private Microsoft.WindowsCE.Forms.InputPanel sip;
@@ -102,8 +102,8 @@ namespace LateReader
 		private void InitializeComponent()
 		{
             this.components = new System.ComponentModel.Container();
-            this.mainMenu1 = new System.Windows.Forms.MainMenu();
-            this.menuItem1 = new System.Windows.Forms.MenuItem();
+            this.mnuMain = new System.Windows.Forms.MainMenu();
+            this.mnuCancel = new System.Windows.Forms.MenuItem();
             this.mnuLoginSignup = new System.Windows.Forms.MenuItem();
             this.lblUsername = new System.Windows.Forms.Label();
             this.lblPass1 = new System.Windows.Forms.Label();
@@ -115,15 +115,15 @@ namespace LateReader
             this.sip = new Microsoft.WindowsCE.Forms.InputPanel(this.components);
             this.SuspendLayout();
             // 
-            // mainMenu1
+            // mnuMain
             // 
-            this.mainMenu1.MenuItems.Add(this.menuItem1);
-            this.mainMenu1.MenuItems.Add(this.mnuLoginSignup);
+            this.mnuMain.MenuItems.Add(this.mnuCancel);
+            this.mnuMain.MenuItems.Add(this.mnuLoginSignup);
             // 
-            // menuItem1
+            // mnuCancel
             // 
-            this.menuItem1.Text = "Cancel";
-            this.menuItem1.Click += new System.EventHandler(this.menuItem1_Click);
+            this.mnuCancel.Text = "Cancel";
+            this.mnuCancel.Click += new System.EventHandler(this.mnuCancel_Click);
             // 
             // mnuLoginSignup
             // 
@@ -234,7 +234,7 @@ namespace LateReader
             this.Controls.Add(this.txtPass1);
             this.Controls.Add(this.lblPass1);
             this.Location = new System.Drawing.Point(0, 0);
-            this.Menu = this.mainMenu1;
+            this.Menu = this.mnuMain;
             this.Name = "LoginSignupForm";
             this.Text = "Login/Signup";
             this.WindowState = System.Windows.Forms.FormWindowState.Normal;
@@ -276,7 +276,7 @@ namespace LateReader
             return this.chkSignup.Status == ItemStatus.On;
         }
 
-        private void menuItem1_Click(object sender, EventArgs e)
+        private void mnuCancel_Click(object sender, EventArgs e)
         {
             this.isCancelled = true;
             this.Close();

@@ -12,7 +12,7 @@ namespace LateReader {
     public class ProgressDialog : Form {
         private System.ComponentModel.IContainer components;
 
-        private MainMenu mainMenu1;
+        private MainMenu mnuMain;
         private Label lblSecondary;
         private ProgressBar progressBar;
         private Label lblPrimary;
@@ -53,7 +53,7 @@ namespace LateReader {
         /// </summary>
         private void InitializeComponent()
         {
-            this.mainMenu1 = new System.Windows.Forms.MainMenu();
+            this.mnuMain = new System.Windows.Forms.MainMenu();
             this.lblSecondary = new System.Windows.Forms.Label();
             this.progressBar = new System.Windows.Forms.ProgressBar();
             this.lblPrimary = new System.Windows.Forms.Label();

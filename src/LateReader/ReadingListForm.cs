@@ -33,11 +33,11 @@ namespace LateReader {
         /// <summary>Link label for state NEW</summary>
         private System.Windows.Forms.LinkLabel lblNew;
         /// <summary>Combobox with sort types</summary>
-        private StedySoft.SenseSDK.SenseComboControl comboBox1;
+        private StedySoft.SenseSDK.SenseComboControl cmbSortType;
         /// <summary>Edit box with filter text</summary>
-        private StedySoft.SenseSDK.SenseTextboxControl textBox1;
+        private StedySoft.SenseSDK.SenseTextboxControl txtFilter;
         /// <summary>Header of the form</summary>
-        private StedySoft.SenseSDK.SenseHeaderControl panel2;
+        private StedySoft.SenseSDK.SenseHeaderControl header;
         /// <summary>Link label for state NOT_DEFINED</summary>
         private System.Windows.Forms.LinkLabel lblAll;
         /// <summary>Context menu of the list</summary>
@@ -103,9 +103,9 @@ namespace LateReader {
                 lblNew.Visible = !value;
                 lblRead.Visible = !value;
                 if(value)
-                    panel2.Text = "Archive List";
+                    header.Text = "Archive List";
                 else {
-                    panel2.Text = "Reading List";
+                    header.Text = "Reading List";
                     // Leaving archive mode always returns the status filter to New, whatever
                     // filter was chosen before.
                     lblNew_Click(null,null);
@@ -113,9 +113,9 @@ namespace LateReader {
 
                 // Clearing the text raises TextChanged, which already resets the title and tag
                 // filter; the explicit call below applies it even if no event fires.
-                textBox1.Text = "";
-                comboBox1.SelectedIndex = 0;
-                model.SetTitleTagFilter(textBox1.Text.ToLower(System.Globalization.CultureInfo.InvariantCulture));
+                txtFilter.Text = "";
+                cmbSortType.SelectedIndex = 0;
+                model.SetTitleTagFilter(txtFilter.Text.ToLower(System.Globalization.CultureInfo.InvariantCulture));
                 // Sort order is reset together with the combobox, which is set back to index 0,
                 // the Newest entry.
                 model.Sort(ReadingListSortType.NEWEST);
@@ -133,12 +133,12 @@ namespace LateReader {
             // fires again; the empty-combobox check below guards the same case.
             this.Load -= new System.EventHandler(this.ReadingListForm_Load);
             // Fill combobox
-            if(comboBox1.Items.Count() == 0) {
-                    comboBox1.Items.Add(new SenseComboControl.Item("Newest", ReadingListSortType.NEWEST));
-                    comboBox1.Items.Add(new SenseComboControl.Item("Oldest", ReadingListSortType.OLDEST));
-                    comboBox1.Items.Add(new SenseComboControl.Item("Title", ReadingListSortType.TITLE));
-                    comboBox1.Items.Add(new SenseComboControl.Item("Site", ReadingListSortType.SITE));
-                    comboBox1.SelectedIndex = 0;
+            if(cmbSortType.Items.Count() == 0) {
+                    cmbSortType.Items.Add(new SenseComboControl.Item("Newest", ReadingListSortType.NEWEST));
+                    cmbSortType.Items.Add(new SenseComboControl.Item("Oldest", ReadingListSortType.OLDEST));
+                    cmbSortType.Items.Add(new SenseComboControl.Item("Title", ReadingListSortType.TITLE));
+                    cmbSortType.Items.Add(new SenseComboControl.Item("Site", ReadingListSortType.SITE));
+                    cmbSortType.SelectedIndex = 0;
             }
 
             senseListCtrl.Model = model;
@@ -155,7 +155,7 @@ namespace LateReader {
             model.Sort(ReadingListSortType.NEWEST);
 
             // Enable IME capabilities
-            SIP.Enable(textBox1.Handle);
+            SIP.Enable(txtFilter.Handle);
             RefreshList();
         }
 
@@ -183,7 +183,7 @@ namespace LateReader {
         private void UpdateReadingListInUIThread(object sender, EventArgs args) {
             // Re-applies the sort chosen in the combobox before the archive setter resets it;
             // index -1 is ignored by the handler.
-            comboBox1_OnSelectedIndexChanged(null, comboBox1.SelectedIndex);
+            cmbSortType_OnSelectedIndexChanged(null, cmbSortType.SelectedIndex);
             // Reassigning the same value is meant for its setter side effects: it clears the
             // filter text, resets the sort to Newest and, outside archive mode, reselects the New
             // filter.
@@ -243,14 +243,14 @@ namespace LateReader {
         //--------------------------------------------------------------------
 
         /// <summary>Handle changes of the filter text box</summary>
-        private void textBox1_TextChanged(object sender, EventArgs e) {
-            model.SetTitleTagFilter(textBox1.Text.ToLower(System.Globalization.CultureInfo.InvariantCulture));
+        private void txtFilter_TextChanged(object sender, EventArgs e) {
+            model.SetTitleTagFilter(txtFilter.Text.ToLower(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         /// <summary>Handle selection of the sort type</summary>
         /// <param name="Sender">Source of event</param>
         /// <param name="Index">Selected index</param>
-        private void comboBox1_OnSelectedIndexChanged(Object Sender, int Index) {
+        private void cmbSortType_OnSelectedIndexChanged(Object Sender, int Index) {
             // -1 arrives when the combobox has no selection; nothing is sorted then.
             if(Index == -1)
                 return;
@@ -451,9 +451,9 @@ namespace LateReader {
             this.menuMarkForDownload = new System.Windows.Forms.MenuItem();
             this.lblRead = new System.Windows.Forms.LinkLabel();
             this.lblNew = new System.Windows.Forms.LinkLabel();
-            this.comboBox1 = new StedySoft.SenseSDK.SenseComboControl();
-            this.textBox1 = new StedySoft.SenseSDK.SenseTextboxControl();
-            this.panel2 = new StedySoft.SenseSDK.SenseHeaderControl();
+            this.cmbSortType = new StedySoft.SenseSDK.SenseComboControl();
+            this.txtFilter = new StedySoft.SenseSDK.SenseTextboxControl();
+            this.header = new StedySoft.SenseSDK.SenseHeaderControl();
             this.lblAll = new System.Windows.Forms.LinkLabel();
             this.statusBar = new org.hs.ui.SenseProgressbar();
             this.sip = new Microsoft.WindowsCE.Forms.InputPanel(this.components);
@@ -542,43 +542,43 @@ namespace LateReader {
             this.lblNew.Text = "New";
             this.lblNew.Click += new System.EventHandler(this.lblNew_Click);
             // 
-            // comboBox1
+            // cmbSortType
             // 
-            this.comboBox1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.cmbSortType.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.comboBox1.Location = new System.Drawing.Point(160, 63);
-            this.comboBox1.MaxDropdowns = 4;
-            this.comboBox1.Name = "comboBox1";
-            this.comboBox1.Size = new System.Drawing.Size(80, 28);
-            this.comboBox1.TabIndex = 8;
-            this.comboBox1.OnSelectedIndexChanged += new StedySoft.SenseSDK.SenseComboControl.SelectedIndexChangedEventHandler(this.comboBox1_OnSelectedIndexChanged);
+            this.cmbSortType.Location = new System.Drawing.Point(160, 63);
+            this.cmbSortType.MaxDropdowns = 4;
+            this.cmbSortType.Name = "cmbSortType";
+            this.cmbSortType.Size = new System.Drawing.Size(80, 28);
+            this.cmbSortType.TabIndex = 8;
+            this.cmbSortType.OnSelectedIndexChanged += new StedySoft.SenseSDK.SenseComboControl.SelectedIndexChangedEventHandler(this.cmbSortType_OnSelectedIndexChanged);
             // 
-            // textBox1
+            // txtFilter
             // 
-            this.textBox1.AcceptsReturn = false;
-            this.textBox1.AcceptsTab = false;
-            this.textBox1.HideSelection = true;
-            this.textBox1.Location = new System.Drawing.Point(3, 65);
-            this.textBox1.MaxLength = 32767;
-            this.textBox1.Multiline = false;
-            this.textBox1.Name = "textBox1";
-            this.textBox1.PasswordChar = '\0';
-            this.textBox1.ReadOnly = false;
-            this.textBox1.ScrollBars = System.Windows.Forms.ScrollBars.None;
-            this.textBox1.Size = new System.Drawing.Size(155, 26);
-            this.textBox1.TabIndex = 6;
-            this.textBox1.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.textBox1.WordWrap = false;
-            this.textBox1.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
+            this.txtFilter.AcceptsReturn = false;
+            this.txtFilter.AcceptsTab = false;
+            this.txtFilter.HideSelection = true;
+            this.txtFilter.Location = new System.Drawing.Point(3, 65);
+            this.txtFilter.MaxLength = 32767;
+            this.txtFilter.Multiline = false;
+            this.txtFilter.Name = "txtFilter";
+            this.txtFilter.PasswordChar = '\0';
+            this.txtFilter.ReadOnly = false;
+            this.txtFilter.ScrollBars = System.Windows.Forms.ScrollBars.None;
+            this.txtFilter.Size = new System.Drawing.Size(155, 26);
+            this.txtFilter.TabIndex = 6;
+            this.txtFilter.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
+            this.txtFilter.WordWrap = false;
+            this.txtFilter.TextChanged += new System.EventHandler(this.txtFilter_TextChanged);
             // 
-            // panel2
+            // header
             // 
-            this.panel2.BackColor = System.Drawing.SystemColors.HotTrack;
-            this.panel2.Dock = System.Windows.Forms.DockStyle.Top;
-            this.panel2.Location = new System.Drawing.Point(0, 0);
-            this.panel2.Name = "panel2";
-            this.panel2.Size = new System.Drawing.Size(240, 26);
-            this.panel2.TabIndex = 0;
+            this.header.BackColor = System.Drawing.SystemColors.HotTrack;
+            this.header.Dock = System.Windows.Forms.DockStyle.Top;
+            this.header.Location = new System.Drawing.Point(0, 0);
+            this.header.Name = "header";
+            this.header.Size = new System.Drawing.Size(240, 26);
+            this.header.TabIndex = 0;
             // 
             // lblAll
             // 
@@ -604,10 +604,10 @@ namespace LateReader {
             this.BackColor = System.Drawing.Color.FromArgb(239, 235, 239);
             this.ClientSize = new System.Drawing.Size(240, 294);
             this.Controls.Add(this.lblAll);
-            this.Controls.Add(this.panel2);
+            this.Controls.Add(this.header);
             this.Controls.Add(this.lblNew);
-            this.Controls.Add(this.comboBox1);
-            this.Controls.Add(this.textBox1);
+            this.Controls.Add(this.cmbSortType);
+            this.Controls.Add(this.txtFilter);
             this.Controls.Add(this.lblRead);
             this.Controls.Add(this.senseListCtrl);
             this.Controls.Add(this.statusBar);

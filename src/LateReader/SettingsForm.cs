@@ -10,7 +10,7 @@ namespace LateReader
 	/// </summary>
 	public class SettingsForm : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.MainMenu mainMenu1;
+		private System.Windows.Forms.MainMenu mnuMain;
 		private System.Windows.Forms.MenuItem mnuOK;
 		private System.Windows.Forms.MenuItem mnuCancel;
 		private Microsoft.WindowsCE.Forms.InputPanel sip;
@@ -38,7 +38,7 @@ namespace LateReader
 		private SensePanelButtonItem btnTwitterTest;
 		
 
-		private SenseHeaderControl panel2;
+		private SenseHeaderControl header;
 		private LateReaderApp lateReader;
 		private bool isCancelled;
 
@@ -67,7 +67,7 @@ namespace LateReader
 		{
 			senseListCtrl.BeginUpdate();
 
-			this.panel2.Text = "LateReader Settings";
+			this.header.Text = "LateReader Settings";
 
 			if (senseListCtrl.Count > 0)
 			{
@@ -460,18 +460,18 @@ namespace LateReader
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			this.mainMenu1 = new System.Windows.Forms.MainMenu();
+			this.mnuMain = new System.Windows.Forms.MainMenu();
 			this.mnuOK = new System.Windows.Forms.MenuItem();
 			this.mnuCancel = new System.Windows.Forms.MenuItem();
 			this.senseListCtrl = new StedySoft.SenseSDK.SenseListControl();
-			this.panel2 = new StedySoft.SenseSDK.SenseHeaderControl();
+			this.header = new StedySoft.SenseSDK.SenseHeaderControl();
 			this.sip = new Microsoft.WindowsCE.Forms.InputPanel(this.components);
 			this.SuspendLayout();
 			// 
-			// mainMenu1
+			// mnuMain
 			// 
-			this.mainMenu1.MenuItems.Add(this.mnuOK);
-			this.mainMenu1.MenuItems.Add(this.mnuCancel);
+			this.mnuMain.MenuItems.Add(this.mnuOK);
+			this.mnuMain.MenuItems.Add(this.mnuCancel);
 			// 
 			// mnuOK
 			// 
@@ -500,14 +500,14 @@ namespace LateReader
 			this.senseListCtrl.TopIndex = 0;
 			this.senseListCtrl.Velocity = 0.65F;
 			// 
-			// panel2
+			// header
 			// 
-			this.panel2.BackColor = System.Drawing.SystemColors.HotTrack;
-			this.panel2.Dock = System.Windows.Forms.DockStyle.Top;
-			this.panel2.Location = new System.Drawing.Point(0, 0);
-			this.panel2.Name = "panel2";
-			this.panel2.Size = new System.Drawing.Size(240, 26);
-			this.panel2.TabIndex = 0;
+			this.header.BackColor = System.Drawing.SystemColors.HotTrack;
+			this.header.Dock = System.Windows.Forms.DockStyle.Top;
+			this.header.Location = new System.Drawing.Point(0, 0);
+			this.header.Name = "header";
+			this.header.Size = new System.Drawing.Size(240, 26);
+			this.header.TabIndex = 0;
 			// 
 			// SettingsForm
 			// 
@@ -515,10 +515,10 @@ namespace LateReader
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 			this.AutoScroll = true;
 			this.ClientSize = new System.Drawing.Size(240, 294);
-			this.Controls.Add(this.panel2);
+			this.Controls.Add(this.header);
 			this.Controls.Add(this.senseListCtrl);
 			this.Location = new System.Drawing.Point(0, 0);
-			this.Menu = this.mainMenu1;
+			this.Menu = this.mnuMain;
 			this.Name = "SettingsForm";
 			this.Text = "Settings";
 			this.WindowState = System.Windows.Forms.FormWindowState.Normal;

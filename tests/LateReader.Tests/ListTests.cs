@@ -54,14 +54,14 @@ namespace LateReader.Tests
                         User32.Press(User32.Find<LinkLabel>(f, "lblRead"));
                         Assert.Equal(new[] { "200" }, Rows(list));
                         User32.Press(User32.Find<LinkLabel>(f, "lblAll"));
-                        SenseComboControl sort = User32.Find<SenseComboControl>(f, "comboBox1");
+                        SenseComboControl sort = User32.Find<SenseComboControl>(f, "cmbSortType");
                         sort.SelectedIndex = 1;
                         Assert.Equal(new[] { "100", "200", "300" }, Rows(list));
                         sort.SelectedIndex = 2;
                         Assert.Equal(new[] { "300", "100", "200" }, Rows(list));
                         sort.SelectedIndex = 3;
                         Assert.Equal(new[] { "100", "200", "300" }, Rows(list));
-                        User32.Find<SenseTextboxControl>(f, "textBox1").Text = "FOOD";
+                        User32.Find<SenseTextboxControl>(f, "txtFilter").Text = "FOOD";
                         Assert.Equal(new[] { "300" }, Rows(list));
                         Assert.Equal("Displaying 1 items", User32.Find<SenseProgressbar>(f, "statusBar").StatusText);
                         SelectFirstRow(list);
@@ -97,7 +97,7 @@ namespace LateReader.Tests
                         User32.Mouse(list, "OnMouseDown", 10, 5);
                         User32.Mouse(list, "OnMouseUp", 10, 5);
                         User32.Until(() => user.Messages.Count == 2);
-                        User32.Find<SenseTextboxControl>(f, "textBox1").Text = "Cherry";
+                        User32.Find<SenseTextboxControl>(f, "txtFilter").Text = "Cherry";
                         SelectFirstRow(list);
                         User32.Menu(list, 0).PerformClick();
                         f.Close();
@@ -151,7 +151,7 @@ namespace LateReader.Tests
                     .On<ReadingListForm>(f => f.Close())
                     .On<ReadingListForm>(f =>
                     {
-                        Assert.Equal("Archive List", User32.Find<SenseHeaderControl>(f, "panel2").Text);
+                        Assert.Equal("Archive List", User32.Find<SenseHeaderControl>(f, "header").Text);
                         HList list = User32.Find<HList>(f, "senseListCtrl");
                         Assert.Equal(new[] { "400" }, Rows(list));
                         SelectFirstRow(list);
