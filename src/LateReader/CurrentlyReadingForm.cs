@@ -28,7 +28,7 @@ namespace LateReader {
         private System.Windows.Forms.MenuItem mnuShareViaTwitter;
         private System.Windows.Forms.MenuItem mnuUpdatePageText;
         private System.Windows.Forms.MenuItem mnuEdit;
-        private System.Windows.Forms.MenuItem mnuUseDayNigthColors;
+        private System.Windows.Forms.MenuItem mnuUseDayNightColors;
         private System.Windows.Forms.MenuItem mnuSeparator;
         private System.Windows.Forms.MenuItem mnuBack;
         private System.Windows.Forms.MenuItem mnuScrollTop;
@@ -70,7 +70,7 @@ namespace LateReader {
         private void InitializeComponent() {
             this.contextMenu = new System.Windows.Forms.ContextMenu();
             this.htmlDisplay = new org.hs.ui.html.SimpleHTMLControl();
-            this.mnuUseDayNigthColors = new System.Windows.Forms.MenuItem();
+            this.mnuUseDayNightColors = new System.Windows.Forms.MenuItem();
             this.mnuFontSize = new System.Windows.Forms.MenuItem();
             this.mnuFontTiny = new System.Windows.Forms.MenuItem();
             this.mnuFontSmall = new System.Windows.Forms.MenuItem();
@@ -92,7 +92,7 @@ namespace LateReader {
             // 
             // contextMenu
             // 
-            this.contextMenu.MenuItems.Add(this.mnuUseDayNigthColors);
+            this.contextMenu.MenuItems.Add(this.mnuUseDayNightColors);
             this.contextMenu.MenuItems.Add(this.mnuFontSize);
             this.contextMenu.MenuItems.Add(this.mnuShowMoreLess);
             this.contextMenu.MenuItems.Add(this.mnuShowFullInExternalBrowser);
@@ -115,10 +115,10 @@ namespace LateReader {
             this.htmlDisplay.Text = "simpleHTMLControl1";
             this.htmlDisplay.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CurrentlyReadingForm_KeyDown);
             // 
-            // mnuUseDayNigthColors
+            // mnuUseDayNightColors
             // 
-            this.mnuUseDayNigthColors.Text = "Use day colors";
-            this.mnuUseDayNigthColors.Click += new System.EventHandler(this.mnuUseDayNigthColors_Click);
+            this.mnuUseDayNightColors.Text = "Use day colors";
+            this.mnuUseDayNightColors.Click += new System.EventHandler(this.mnuUseDayNightColors_Click);
             // 
             // mnuFontSize
             // 
@@ -247,7 +247,7 @@ namespace LateReader {
             // A new scroller is created on every display from the current scrolling setting, so a
             // changed setting applies to the next article.
             htmlDisplay.Scroller = createScroller(lateReader.Settings.ScrollingType);
-            // This flag only drives the menu label. mnuUseDayNigthColors_Click keeps it in step
+            // This flag only drives the menu label. mnuUseDayNightColors_Click keeps it in step
             // with the application setting.
             isDayColorsUsed = lateReader.Settings.IsDayColorsUsed;
             htmlDisplay.SetColors(lateReader.Settings.GetActiveFontColor(), lateReader.Settings.GetActiveBgColor());
@@ -309,7 +309,7 @@ namespace LateReader {
         private void contextMenu_Popup(object sender, EventArgs e) {
             mnuShowMoreLess.Text = isLessMode ? "Show More" : "Show Less";
 
-            mnuUseDayNigthColors.Text = isDayColorsUsed ? "Use night colors" : "Use day colors";
+            mnuUseDayNightColors.Text = isDayColorsUsed ? "Use night colors" : "Use day colors";
 
             switch (htmlDisplay.DisplayFontSize) {
                 case FontSizeType.TINY:
@@ -409,7 +409,7 @@ namespace LateReader {
         /// The application setting and the local flag flip together. Changing only one would leave
         /// the menu label wrong.
         /// </summary>
-        private void mnuUseDayNigthColors_Click(object sender, EventArgs e) {
+        private void mnuUseDayNightColors_Click(object sender, EventArgs e) {
             lateReader.ToggleColorScheme();
             isDayColorsUsed = !isDayColorsUsed;
             htmlDisplay.SetColors(lateReader.Settings.GetActiveFontColor(), lateReader.Settings.GetActiveBgColor());

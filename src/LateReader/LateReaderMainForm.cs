@@ -367,13 +367,13 @@ namespace LateReader
 		{
 			// Index 2 is the archive entry. Each call reads the archive file through the app
 			// again, so this is not free.
-			SensePanelItem readingList = (SensePanelItem)senseListCtrl[2];
+			SensePanelItem archiveList = (SensePanelItem)senseListCtrl[2];
 			int total = 0;
 			int numRead = 0;
 			int numNew = 0;
 			int numDownloaded = 0;
 			lateReader.LoadArchieveList().GetCounts(ref total, ref numRead, ref numNew, ref numDownloaded);
-			readingList.SecondaryText = "Total : " + total + ", Downloaded : " + numDownloaded;
+			archiveList.SecondaryText = "Total : " + total + ", Downloaded : " + numDownloaded;
 		}
 
 		private void UpdateCurrentlyReadingInfo()

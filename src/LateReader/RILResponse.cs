@@ -19,10 +19,10 @@ namespace LateReader
 		/// <summary>
 		/// Rate-limit figures are kept as the strings received, not parsed numbers.
 		/// </summary>
-		public String callsRemaininToHitLimitForUser { get; set; }
+		public String callsRemainingToHitLimitForUser { get; set; }
 		public String secondsUntilLimitResetForUser { get; set; }
 		public String rateLimitForAPIKey { get; set; }
-		public String callsRemaininToHitLimitForAPIKey { get; set; }
+		public String callsRemainingToHitLimitForAPIKey { get; set; }
 		public String secondsUntilLimitResetForAPIKey { get; set; }
 
 		/// <summary>

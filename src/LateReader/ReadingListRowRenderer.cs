@@ -31,7 +31,7 @@ namespace LateReader {
         private Dictionary<string, Image> faviconCache;
         private List<string> renderLines = new List<string>();
         private StringBuilder builder = new StringBuilder();
-        private static int minHeigth;
+        private static int minHeight;
         private static Image imgMarkedForDownload;
         private static Image imgMarkedForRedownload;
         private static Image imgTextAvailable;
@@ -75,7 +75,7 @@ namespace LateReader {
 
         /// <summary>
         /// fontHeight is static and starts at -1, so the measuring runs once per process. The
-        /// instance dirty flag alone does not cause a second measurement. minHeigth = 10 + 20 + 5 +
+        /// instance dirty flag alone does not cause a second measurement. minHeight = 10 + 20 + 5 +
         /// 20 = 55, which covers the icon, a 5 px gap and the status marker.
         /// </summary>
         private void CheckDirty(Graphics g) {
@@ -83,7 +83,7 @@ namespace LateReader {
                 dashedPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                 fontHeight = g.MeasureString(" ", font).Height;
                 secondaryFontHeight = g.MeasureString(" ", secondaryFont).Height;
-                minHeigth = verticalMargin + imageSize + 5 + imageSize;
+                minHeight = verticalMargin + imageSize + 5 + imageSize;
             }
             
             dirty = false;
@@ -145,7 +145,7 @@ namespace LateReader {
 
                 if (img != null) {
                     // The marker sits 5 px below the icon, the same gap that is counted in
-                    // minHeigth.
+                    // minHeight.
                     g.DrawImage(img, (int)x, (int)(imageSize + 5 + y));
                 }
 
@@ -162,7 +162,7 @@ namespace LateReader {
 
                 // The height is clamped to at least 55, so the icon and marker fit even when the
                 // title takes one line.
-                height = Math.Max(minHeigth, ((int)y) - topLeftY);
+                height = Math.Max(minHeight, ((int)y) - topLeftY);
                 g.DrawLine(dashedPen, topLeftX, topLeftY + height, topLeftX + width, topLeftY + height);
             }
         }
@@ -187,7 +187,7 @@ namespace LateReader {
 
                 y += secondaryFontHeight + verticalMargin;
 
-                int height = Math.Max(minHeigth, ((int)y));
+                int height = Math.Max(minHeight, ((int)y));
                 return height;
             }
         }

@@ -68,7 +68,7 @@ namespace LateReader
         private static Font textMarkerFont = new Font(secondaryFont.Name, secondaryFont.Size, FontStyle.Bold);
         private static Brush secondaryBrush = new SolidBrush(StedySoft.SenseSDK.DrawingCE.SenseColors.Panel_Small);
 
-        private static Brush textAvaliableBrush = new SolidBrush(Color.Blue);
+        private static Brush textAvailableBrush = new SolidBrush(Color.Blue);
         private static Brush textErrorDownloadingBrush = new SolidBrush(Color.Red);
         private static Brush textMarkedForDownloadBrush = new SolidBrush(Color.Gray);
 
@@ -83,7 +83,7 @@ namespace LateReader
         private static int textMarkerYOffset;
         
         // minimum height this element should every be.
-        private static int minHeigth;
+        private static int minHeight;
 
         // the context menu we show when we get a long tap.
         public ContextMenu popup { get; set; }
@@ -272,7 +272,7 @@ namespace LateReader
                     textMarkerYOffset = imageSize + 5;
                     // The minimum height keeps the image and the marker inside the row even when
                     // the text takes less room; both start below the top margin.
-                    minHeigth = (int)Math.Round(verticalMargin + textMarkerYOffset + textMarkerSize.Height);
+                    minHeight = (int)Math.Round(verticalMargin + textMarkerYOffset + textMarkerSize.Height);
                 }
             }
             dirty = false;
@@ -303,7 +303,7 @@ namespace LateReader
             // for download is shown in the error colour.
             if (rilItem.PageTextStateLess != RILPageTextState.NULL)
             {
-                Brush b = rilItem.PageTextStateLess == RILPageTextState.AVAILABLE ? textAvaliableBrush :
+                Brush b = rilItem.PageTextStateLess == RILPageTextState.AVAILABLE ? textAvailableBrush :
                     rilItem.PageTextStateLess == RILPageTextState.MARKED_FOR_DOWNLOAD ? textMarkedForDownloadBrush :
                     textErrorDownloadingBrush;
                 g.DrawString(textMarker, textMarkerFont, b, textMarkerXOffset + x,textMarkerYOffset + y);
@@ -326,7 +326,7 @@ namespace LateReader
 
             if (oldDirty)
             {
-                Height = Math.Max(minHeigth, (int)y - ClientRectangle.Y);
+                Height = Math.Max(minHeight, (int)y - ClientRectangle.Y);
             }
 
             // The separator is drawn at the bottom of the item, using the height set on this

@@ -247,10 +247,10 @@ namespace org.hs.ui
                 visibleRectangle.Y = 0;
                 return true;
             }
-            int ky = Math.Max(GetVirtualSize().Height - visibleRectangle.Height, 0);
-            if (visibleRectangle.Y > ky)
+            int maxY = Math.Max(GetVirtualSize().Height - visibleRectangle.Height, 0);
+            if (visibleRectangle.Y > maxY)
             {
-                visibleRectangle.Y = ky;
+                visibleRectangle.Y = maxY;
                 return true;
             }
             return false;
