@@ -237,10 +237,9 @@ namespace LateReader {
             // isLessMode is kept so the menu label, the empty-page message and a redownload all
             // use the mode shown.
             this.isLessMode = isLessMode;
-            string title = item.Title;
 
             htmlDisplay.DocumentText = pageText.Text;
-            htmlDisplay.Title = Document.DecodeHTMLEntities(title);
+            htmlDisplay.Title = Document.DecodeHTMLEntities(item.Title);
             htmlDisplay.EmptyPageMessage = GetEmptyPageMessage(isLessMode);
 
             htmlDisplay.DisplayFontSize = lateReader.DisplayFontSize;

@@ -450,7 +450,6 @@ namespace LateReader
 					// Automatic download covers non-archived items when the all-page-text option
 					// is on. Archived items are included only if the archive option is also on.
 					bool downloadTwoOptions = settingsSnapshot.IsDownloadAllPageTextDuringSync && (item.State != RILItemState.READ || settingsSnapshot.IsDownloadAllArchivePageTextDuringSync);
-					bool useWaitCursorToBeCalledInDownloadFunction = false;
 					bool downloadLess = item.PageMarkedForDownloadLess;
 					bool downloadMore = item.PageMarkedForDownloadMore;
 					
@@ -462,7 +461,7 @@ namespace LateReader
 						SetSyncStatusText("Downloading Less mode page text ("+idx+"/"+cnt+")...");
 						// Passing the mark as forceDownload re-fetches text the user marked even
 						// if it is already stored. Automatic download fetches only missing text.
-						DownloadPageText(item, true, downloadLess, useWaitCursorToBeCalledInDownloadFunction);
+						DownloadPageText(item, true, downloadLess, false);
 						// The mark is cleared even if the download failed. The failure is kept in
 						// the item's page text state instead.
 						item.PageMarkedForDownloadLess = false;
@@ -473,7 +472,7 @@ namespace LateReader
 					if(downloadTwoOptions || downloadMore)
 					{
 						SetSyncStatusText("Downloading More mode page text ("+idx+"/"+cnt+")...");
-						DownloadPageText(item, false, downloadMore, useWaitCursorToBeCalledInDownloadFunction);
+						DownloadPageText(item, false, downloadMore, false);
 						item.PageMarkedForDownloadMore = false;
 					}
 					if(downloadTwoOptions || downloadMore || downloadLess)

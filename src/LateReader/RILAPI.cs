@@ -142,8 +142,7 @@ namespace LateReader
 
             if ((rilResponse.Status != RILResponseStatusType.SUCCESS) && (rilResponse.Status != RILResponseStatusType.UNKNOWN))
             {
-                String statusErrorDetail = headers["X-Error"];
-                rilResponse.StatusErrorDetail = statusErrorDetail;
+                rilResponse.StatusErrorDetail = headers["X-Error"];
             }
             else
             {

@@ -85,8 +85,7 @@ namespace LateReader
 		public String GetSite()
 		{
 			// Throws if URL is null or not an absolute URI.
-			System.Uri temp = new Uri(this.URL);
-			return temp.Host;
+			return new Uri(this.URL).Host;
 		}
 		public override bool Equals(object obj)
 		{
@@ -113,8 +112,7 @@ namespace LateReader
 			String site = new Uri(this.URL).Authority;
 			// The authority comes lowercased, so it is looked up in the URL ignoring case.
 			int indexOfSite = URL.IndexOf(site, StringComparison.OrdinalIgnoreCase);
-			String result = URL.Substring(0, indexOfSite + site.Length) + "/favicon.ico";
-			return result;
+			return URL.Substring(0, indexOfSite + site.Length) + "/favicon.ico";
 		}
 
 		public bool IsPageTextAvailable(bool isLessMode)

@@ -22,9 +22,8 @@ namespace LateReader
 				// Null input keeps the current contents rather than clearing them.
 				if(value == null)
 					return;
-				RILItem[] newItems = value;
 				list.Clear();
-				foreach(RILItem item in newItems)
+				foreach(RILItem item in value)
 					list.Add(item);
 			}
 		}

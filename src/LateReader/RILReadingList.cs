@@ -255,7 +255,6 @@ namespace LateReader
 				lock(list)
 				{
 					this.filteredList.Clear();
-					int filteredi = 0;
 					int nextMatch = 0;
 					// Each search resumes just after the last match, so matches are collected in
 					// one pass over the list in its current order.
@@ -263,7 +262,6 @@ namespace LateReader
 					{
 						this.filteredList.Add(this.list.ItemList.Get(nextMatch));
 						nextMatch++;
-						filteredi ++;
 					}
 					this.Dirty = false;
 				}

@@ -187,8 +187,7 @@ namespace LateReader {
 
                 y += secondaryFontHeight + verticalMargin;
 
-                int height = Math.Max(minHeight, ((int)y));
-                return height;
+                return Math.Max(minHeight, ((int)y));
             }
         }
 

@@ -8,11 +8,7 @@ namespace org.hs.ui
     {
         private static IntPtr LocalAlloc(MemoryAllocFlags uFlags, int uBytes)
         {
-            IntPtr ptr = IntPtr.Zero;
-
-            ptr = LocalAllocCE((int)uFlags, uBytes);
-
-            return ptr;
+            return LocalAllocCE((int)uFlags, uBytes);
         }
 
         /// <summary>

@@ -176,8 +176,7 @@ namespace org.hs.ui
 					int deleteHeight = 0;
 					for (int row = changeStartRow; row <= changeEndRow; row++)
 					{
-						int previousHeight = rowHeights[row];
-						deleteHeight += previousHeight;
+						deleteHeight += rowHeights[row];
 					}
 					rowHeights.RemoveRange(changeStartRow, changeEndRow - changeStartRow + 1);
 

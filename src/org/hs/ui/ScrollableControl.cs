@@ -137,15 +137,14 @@ namespace org.hs.ui
             // create off-screen graphics context
             Graphics g = e.Graphics;
 
-            Graphics offScreenDC = offScreenGraphics;
             // fill background
             using (Brush bgBrush = new SolidBrush(BgColor))
             using (Brush fgBrush = new SolidBrush(ScrollbarColor))
             {
-                offScreenDC.FillRectangle(bgBrush, Rect);
-                Render(offScreenDC, visibleRectangle);
+                offScreenGraphics.FillRectangle(bgBrush, Rect);
+                Render(offScreenGraphics, visibleRectangle);
                 // The scrollbar is drawn after Render so content cannot cover it.
-                DrawScrollbar(offScreenDC, bgBrush, fgBrush, scrollBarW, scrollBarMargin, visibleRectangle.Size);
+                DrawScrollbar(offScreenGraphics, bgBrush, fgBrush, scrollBarW, scrollBarMargin, visibleRectangle.Size);
             }
 
             // double-buffering

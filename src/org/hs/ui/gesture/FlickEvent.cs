@@ -53,8 +53,7 @@ namespace org.hs.ui.gesture
             if (Math.Abs(yVelocity) < minFlickVelocity && Math.Abs(xVelocity) < minFlickVelocity)
                 return null;
 
-            FlickEvent fe = new FlickEvent(xVelocity, yVelocity);
-            return fe;
+            return new FlickEvent(xVelocity, yVelocity);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace org.hs.ui.physics
     /// </summary>
     public class KineticScroller:AbstractScroller
     {
-        float kineticScrollDeceleration=(float)0.0005;
+        float kineticScrollDeceleration=0.0005f;
         float kineticScrollAbsVelocity;
         float kineticScrollDirection;
         long kineticScrollLastUpdateTime;
