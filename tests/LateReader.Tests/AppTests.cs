@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LateReader.Tests
 {
-    /// <summary>J1 start, J2 first-run login or signup, J10 exit: the program as Program.Main runs it.</summary>
+    /// <summary>Start, first-run login or signup, exit: the program as Program.Main runs it.</summary>
     public class AppTests
     {
         [Fact]

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace LateReader.Tests
 {
-    /// <summary>J4 browse, J5 item actions, J6 archive, J8 counts and Currently Reading; and the list rules.</summary>
+    /// <summary>Browsing, item actions, the archive, the counts and Currently Reading; and the list rules.</summary>
     public class ListTests
     {
         private static RILItem[] Items()

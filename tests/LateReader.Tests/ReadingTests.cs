@@ -12,7 +12,7 @@ using Xunit;
 
 namespace LateReader.Tests
 {
-    /// <summary>J7 reading a text, and the parsing, layout, scrolling and gestures under it.</summary>
+    /// <summary>Reading a text, and the parsing, layout, scrolling and gestures under it.</summary>
     public class ReadingTests
     {
         private const string Page = "<h1>Head &amp; more</h1><p>One two three four five six seven eight nine ten eleven twelve thirteen fourteen fifteen sixteen seventeen eighteen nineteen twenty.</p>" +

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LateReader.Tests
 {
-    /// <summary>J9 the Settings screen and the settings rules it rests on.</summary>
+    /// <summary>The Settings screen and the settings rules it rests on.</summary>
     public class SettingsTests
     {
         private static T Item<T>(Form f, string name) where T : Control

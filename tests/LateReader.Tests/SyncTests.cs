@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LateReader.Tests
 {
-    /// <summary>J3 sync from the Reading List screen, and the service calls and merge rules it rests on.</summary>
+    /// <summary>Sync from the Reading List screen, and the service calls and merge rules it rests on.</summary>
     public class SyncTests
     {
         private static RILItem Item(RILReadingList list, string url)
