@@ -134,7 +134,6 @@ namespace org.hs.ui
                 visibleRectangle.Height = Rect.Height;
             }
 
-            // create off-screen graphics context
             Graphics g = e.Graphics;
 
             // fill background
@@ -246,7 +245,7 @@ namespace org.hs.ui
                 visibleRectangle.Y = 0;
                 return true;
             }
-            int maxY = Math.Max(GetVirtualSize().Height - visibleRectangle.Height, 0);
+            int maxY = Math.Max(virtualSize.Height - visibleRectangle.Height, 0);
             if (visibleRectangle.Y > maxY)
             {
                 visibleRectangle.Y = maxY;
