@@ -44,6 +44,7 @@ namespace LateReader.Tests
             {
                 Home.Store(Items());
                 LateReaderApp app = new LateReaderApp();
+                Exception paint = null;
                 User32 user = new User32()
                     .On<LateReaderMainForm>(f => app.ShowReadingList())
                     .On<ReadingListForm>(f =>
@@ -66,9 +67,23 @@ namespace LateReader.Tests
                         Assert.Equal("Displaying 1 items", User32.Find<SenseProgressbar>(f, "statusBar").StatusText);
                         SelectFirstRow(list);
                         Assert.True(list.GetVirtualSize().Height >= 55);
+
+                        // Under New, the last row marked read leaves one row, and pressing that row still paints.
+                        // The paint's error is checked after the run: one thrown inside this window leaves the run waiting.
+                        User32.Find<SenseTextboxControl>(f, "txtFilter").Text = "";
+                        User32.Press(User32.Find<LinkLabel>(f, "lblNew"));
+                        list.DrawToBitmap(new System.Drawing.Bitmap(list.Width, list.Height), list.ClientRectangle);
+                        User32.Mouse(list, "OnMouseDown", 10, list.GetVirtualSize().Height - 5);
+                        User32.Mouse(list, "OnMouseMove", 10, 300);
+                        User32.Mouse(list, "OnMouseUp", 10, 300);
+                        User32.Menu(list, 1).PerformClick();
+                        Assert.Single(Rows(list));
+                        SelectFirstRow(list);
+                        paint = Record.Exception(() => list.DrawToBitmap(new System.Drawing.Bitmap(list.Width, list.Height), list.ClientRectangle));
                         f.Close();
                     });
                 user.Play(app);
+                Assert.Null(paint);
             }
         }
 

@@ -295,7 +295,8 @@ namespace org.hs.ui
 
 		void HList_MouseDown(object sender, MouseEventArgs e)
 		{
-			int oldRow = selectedRow;
+			// A previous selection that is no longer a row (the list got shorter) counts as none.
+			int oldRow = selectedRow < rowHeights.Count ? selectedRow : -1;
 
 			selectedRow = -1;
 			int hilitRow = -1;
